@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CameraRange : MonoBehaviour
+{
+	public CameraRange()
+	{
+
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class FiveAdInterstitial : FiveAdBase
+{
+    public FiveAdInterstitial(string slotId) : base(slotId)
+    {
+        // Registers the slot on the Java side under objId, which Show relies on.
+        java.CallStatic("putInterstitial", objId, slotId);
+    }
+
+    public bool Show()
+    {
+        var ftt = java.CallStatic<bool>("showInterstitial", objId);
+        return ftt;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component. Attaching it adds no behaviour.
+/// </summary>
+public class MyDictionary : MonoBehaviour
+{
+
+
+}

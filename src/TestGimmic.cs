@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TestGimmic : MonoBehaviour,IGimmicObj
+{
+    public void TapEvent()
+    {
+        Debug.Log("Chhhhhhhhhhhhhhhhhhhhhhhhhhhh");
+    }
+}
