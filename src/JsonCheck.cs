@@ -5,13 +5,23 @@ using AdExtension;
 using UnityEngine;
 using UnityEngine.Networking;
 
-public class JsonCheck_
+public class JsonCheck
 {
     private static List<string> jsonreads = new List<string>();
     /// <summary>
     /// Returns the live list, not a copy; its contents are replaced on each successful check.
     /// </summary>
     public static List<string> jsonreadget => jsonreads;
+
+    /// <summary>
+    /// 最後のチェックで一覧が取得できなかった場合true
+    /// </summary>
+    public static bool IsError { get; private set; } = true;
+
+    /// <summary>
+    /// 最後に取得できた広告データファイル名の一覧
+    /// </summary>
+    public static List<string> Data => jsonreads;
 
     /// <summary>
     /// 動作サーバーチェック
@@ -23,6 +33,7 @@ public class JsonCheck_
             "100", "&os=", "android");
         // Run as a coroutine. On a network error, an empty body, a non-200 reply or an exception
         // while parsing, jsonreads keeps its previous entries.
+        IsError = true;
         using (var request = UnityWebRequest.Get(adcheck_url))
         {
             yield return request.Send();
@@ -42,6 +53,7 @@ public class JsonCheck_
                     {
                         Debug.Log("CheckAds----------->" + text);
                         StringShaping(text);
+                        IsError = false;
                     }
                     catch (Exception e)
                     {
