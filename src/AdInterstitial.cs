@@ -20,18 +20,18 @@ using System.Text;
 /// change, SelectInsteType is for stage select, and MovieType is the reward video. Each slot is set
 /// from remote settings and moves to a backup network when its network fails to start or show.
 /// </summary>
-public class AdInterstitial : Singleton<AdInterstitial>
+public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
 {
     [SerializeField, HideInInspector]
     private AdInsteType instetype;
-    public static AdInterstitial.AdInsteType InsteType
+    public static AdInsteType InsteType
     {
         get { return Instance.instetype; }
         private set { Instance.instetype = value; }
     }
     [SerializeField, HideInInspector]
     private AdInsteType selectinstetype;
-    public static AdInterstitial.AdInsteType SelectInsteType
+    public static AdInsteType SelectInsteType
     {
         get { return Instance.selectinstetype; }
         private set { Instance.selectinstetype = value; }
@@ -652,11 +652,13 @@ public class AdInterstitial : Singleton<AdInterstitial>
             InitInsteDelete(aspname);
             // A show failure removes the network from the backup list, parsing "{name} Show
             // Exception" the same way as for init, and then initializes the first remaining
-            // backup.
+            // backup, which takes over each slot that used the failed network.
             LogWarning("AdShowException ASP Name: " + aspname);
 
             //新たな広告の初期化
-            SubInsteInit();
+            AdInsteType newtype = SubInsteInit();
+            if (InsteType == type) InsteType = newtype;
+            if (SelectInsteType == type) SelectInsteType = newtype;
             LogWarning("AdInitException New InitInste: " + InsteType);
         }
     }

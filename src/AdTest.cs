@@ -38,7 +38,7 @@ public class AdTest : MonoBehaviour
 
         yield return null;
 
-        Singleton<AdInterstitial>.Instance.Init();
+        AdExtension.Singleton<AdInterstitial>.Instance.Init();
         Singleton<AdManager>.Instance.Init();
 
         yield return null;

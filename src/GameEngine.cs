@@ -347,7 +347,7 @@ public class GameEngine : MonoBehaviour
         }
         AdManager.Instance.BannerHide("下段バナー");
         AdManager.Instance.BannerHide("下段バナーUP");
-        AdManager.Instance.RectanHide("レクタングル");
+        AdManager.Instance.RectangleHide("レクタングル");
         AdManager.Instance.RectangleShow("上段レクタングル");
         // With an upscreen open, both layers are blocked.
         if (up_screen.isUp)
@@ -369,7 +369,7 @@ public class GameEngine : MonoBehaviour
         {
         }
         AdManager.Instance.RectangleHide("上段レクタングル");
-        AdManager.Instance.RectanShow("レクタングル");
+        AdManager.Instance.RectangleShow("レクタングル");
         if (up_screen.isUp)
         {
             up_screen.blocker.SetActive(false);

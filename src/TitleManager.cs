@@ -54,6 +54,10 @@ public class TitleManager : MonoBehaviour
         {
             AdInterstitial.Instance.Init();
         }
+        if (AdManager.Instance != null)
+        {
+            AdManager.Instance.Init();
+        }
 
         //アクトパッケージを表示する
         ispackage = actpackage.EnableDisplay();

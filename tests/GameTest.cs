@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -9,6 +11,8 @@ using UnityEngine.SceneManagement;
 public abstract class GameTest : IDisposable
 {
     protected GameServer.Server server;
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
 
     static GameTest()
     {
@@ -17,16 +21,35 @@ public abstract class GameTest : IDisposable
         Host.RegisterScenes();
     }
 
+    /// <summary>A fresh start: no objects but the one the server check keeps for itself, no saved values, offline.</summary>
     protected GameTest()
     {
+        foreach (var go in GameObject.all.Where(g => g.transform.parent == null && g.name != "ServerExamination").ToList()) go.DestroyNow();
         Environment.SetEnvironmentVariable("GAME_SERVER", null);
         PlayerPrefs.DeleteAll();
+        Console.SetOut(TextWriter.Synchronized(output));
     }
 
-    protected void StartServer()
+    /// <summary>Starts the server stand-in on a copy of its data, with settings.txt lines replaced ("key=value").</summary>
+    protected string StartServer(params string[] settings)
     {
-        server = new GameServer.Server();
+        var data = Path.Combine(Path.GetTempPath(), "game-server-" + Guid.NewGuid().ToString("N"));
+        foreach (var file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), "*", SearchOption.AllDirectories))
+        {
+            var copy = data + file.Substring(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data").Length);
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        var lines = File.ReadAllLines(Path.Combine(data, "settings.txt")).ToList();
+        foreach (var setting in settings)
+        {
+            lines.RemoveAll(l => l.StartsWith(setting.Split('=')[0] + "="));
+            lines.Add(setting);
+        }
+        File.WriteAllLines(Path.Combine(data, "settings.txt"), lines);
+        server = new GameServer.Server(0, data);
         Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        return data;
     }
 
     protected static void Load(string scene, float seconds = 1f)
@@ -35,8 +58,12 @@ public abstract class GameTest : IDisposable
         Engine.Run(seconds);
     }
 
+    /// <summary>What the run printed so far.</summary>
+    protected IEnumerable<string> Printed { get { return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')); } }
+
     public void Dispose()
     {
+        Console.SetOut(console);
         if (server != null) server.Dispose();
     }
 }

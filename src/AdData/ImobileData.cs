@@ -26,6 +26,30 @@ namespace AdData
 			public bool IsAvailability => spotid.IsMatch(@"^\d+$");
 		}
 
+		[Serializable]
+		public class BannerData
+		{
+			[SerializeField]
+			private string spotid;
+
+			[SerializeField]
+			private IMobileSdkAdsUnityPlugin.AdType adtype;
+
+			[SerializeField]
+			private IMobileSdkAdsUnityPlugin.AdValignPosition point;
+
+			[SerializeField]
+			private SwitchType testmode;
+
+			public string SpotID => spotid;
+
+			public IMobileSdkAdsUnityPlugin.AdType AdType => adtype;
+
+			public IMobileSdkAdsUnityPlugin.AdValignPosition Point => point;
+
+			public bool IsTestMode => testmode == SwitchType.ON;
+		}
+
 		[SerializeField]
 		private string publisherid;
 

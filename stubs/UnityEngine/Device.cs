@@ -5,11 +5,34 @@ namespace UnityEngine
 {
     public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
 
+    public static class SystemInfo
+    {
+        public static string deviceModel { get { return "stand-in device"; } }
+    }
+
     public static class Handheld
     {
         public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { Console.WriteLine("Handheld.SetActivityIndicatorStyle " + style); }
         public static void StartActivityIndicator() { Console.WriteLine("Handheld.StartActivityIndicator"); }
         public static void StopActivityIndicator() { Console.WriteLine("Handheld.StopActivityIndicator"); }
         public static void Vibrate() { Console.WriteLine("Handheld.Vibrate"); }
+    }
+}
+
+namespace UnityEngine
+{
+    /// <summary>Java classes do not exist here: each call prints and returns the default value.</summary>
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+
+    public class AndroidJavaObject : System.IDisposable
+    {
+        readonly string name;
+        public AndroidJavaObject(string className, params object[] args) { name = className; }
+        public void CallStatic(string method, params object[] args) { System.Console.WriteLine("AndroidJavaClass " + name + "." + method + "(" + string.Join(", ", args) + ")"); }
+        public T CallStatic<T>(string method, params object[] args) { CallStatic(method, args); return default(T); }
+        public void Dispose() { }
     }
 }

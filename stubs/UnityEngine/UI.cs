@@ -1,0 +1,18 @@
+// Stand-in for Unity's uGUI: components that hold their values and draw nothing.
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class Text : Graphic
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class Slider : Behaviour
+    {
+        public float value { get; set; }
+    }
+}
