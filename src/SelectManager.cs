@@ -49,8 +49,9 @@ public class SelectManager : MonoBehaviour
             AdInterstitial.Instance.StageSelectAdShow();
         }
 
-        // Init is called again after Awake's Init, so the fade is reset before the screen starts.
-        fade.Init();
+        // Init is called again with alpha 0, so the white cover set in Awake is cleared before the
+        // screen starts.
+        fade.Init(0f);
     }
 
     /// <summary>

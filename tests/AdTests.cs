@@ -8,13 +8,11 @@ using Xunit;
 
 public class AdTests : GameTest
 {
-    /// <summary>The first scene with the server's settings, then Title's start of the ads.</summary>
+    /// <summary>The first scene with the server's settings; Title, loaded after it, starts the ads.</summary>
     void Boot(params string[] settings)
     {
         StartServer(settings);
         Load("ServerCheck", 3f);
-        AdInterstitial.Instance.Init();
-        Engine.Run(0.5f);
     }
 
     [Fact]
@@ -34,7 +32,6 @@ public class AdTests : GameTest
         var data = StartServer("interstitialmode=zucks", "sub_inste=zucks, imobile, admob");
         File.WriteAllText(Path.Combine(data, "json", "zucks.json"), "{ \"inste\": { \"frameid\": \"not-a-frame\" } }");
         Load("ServerCheck", 3f);
-        AdInterstitial.Instance.Init();
 
         Assert.Equal(AdInsteType.Imobile, AdInterstitial.InsteType);
     }
@@ -91,7 +88,6 @@ public class AdTests : GameTest
     public void BannersAndRectanglesShowAndHideByTag()
     {
         Boot();
-        AdManager.Instance.Init();
         var before = Printed.Count();
 
         AdManager.Instance.BannerShow("上段バナー");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -27,6 +28,8 @@ public abstract class GameTest : IDisposable
         foreach (var go in GameObject.all.Where(g => g.transform.parent == null && g.name != "ServerExamination").ToList()) go.DestroyNow();
         Environment.SetEnvironmentVariable("GAME_SERVER", null);
         PlayerPrefs.DeleteAll();
+        AdInterstitial.IsExclusion = false;
+        foreach (var f in typeof(AdDataUtility).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => f.FieldType.Namespace == "AdData")) f.SetValue(null, null);
         Console.SetOut(TextWriter.Synchronized(output));
     }
 

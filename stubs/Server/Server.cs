@@ -115,6 +115,7 @@ namespace GameServer
                 case "appli_log.php": return "OK";
                 case "jsoncheck.php": return Read("jsoncheck.txt");
                 case "adcheck.php": return Read("adcheck.txt");
+                case "actpackage.php": return Read("actpackage.html");
             }
             if (request.Path.Contains("/json/") && request.Name.EndsWith(".json")) return Read(Path.Combine("json", request.Name));
             return null;

@@ -10,7 +10,29 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Color color { get; set; } = Color.white;
+        public Sprite sprite { get; set; }
     }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+
+    public class Sprite : Object { }
+
+    public class Material : Object { }
+
+    public class Animator : Behaviour
+    {
+        /// <summary>The state last asked for.</summary>
+        internal string state;
+        public void Play(string stateName) { state = stateName; }
+    }
+
+    public class RectTransform : Transform { }
+
+    public class Canvas : Behaviour { }
 
     public class Collider : Component
     {

@@ -6,6 +6,8 @@ namespace UnityEngine.UI
         public Color color { get; set; } = Color.white;
     }
 
+    public class Image : Graphic { }
+
     public class Text : Graphic
     {
         public string text { get; set; } = "";
