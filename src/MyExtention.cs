@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,5 +10,17 @@ public static class MyExtention
     public static void SetColor(this SpriteRenderer _this, float arg_alpha)
     {
         _this.color = new Color(_this.color.r, _this.color.g, _this.color.b, arg_alpha);
+    }
+
+    // 直下の子(孫は含まない)のコンポーネントを取得
+    public static List<T> GetChildrenWithoutGrandchildren<T>(this Transform _this) where T : Component
+    {
+        List<T> children = new List<T>();
+        foreach (Transform child in _this)
+        {
+            T component = child.GetComponent<T>();
+            if (component != null) children.Add(component);
+        }
+        return children;
     }
 }

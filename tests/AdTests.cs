@@ -101,7 +101,7 @@ public class AdTests : GameTest
             "[ad] google show banner ca-app-pub-1000000000000001/1000000014",
             "[ad] google hide banner ca-app-pub-1000000000000001/1000000011",
             "[ad] google hide banner ca-app-pub-1000000000000001/1000000014",
-        }, Printed.Skip(before - 1).Where(l => l.StartsWith("[ad]")));
+        }, Printed.Skip(before).Where(l => l.StartsWith("[ad]")));
     }
 
     [Fact]

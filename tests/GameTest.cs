@@ -61,8 +61,18 @@ public abstract class GameTest : IDisposable
         Engine.Run(seconds);
     }
 
+    /// <summary>Host commands, one a line, as a user types them.</summary>
+    protected static void Run(params string[] commands)
+    {
+        foreach (var c in commands) Host.Command(c);
+    }
+
+    protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+    protected static string Active { get { return SceneManager.GetActiveScene().name; } }
+
     /// <summary>What the run printed so far.</summary>
-    protected IEnumerable<string> Printed { get { return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')); } }
+    protected IEnumerable<string> Printed { get { return output.ToString().TrimEnd('\n').Split('\n').Select(l => l.TrimEnd('\r')); } }
 
     public void Dispose()
     {

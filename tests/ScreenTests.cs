@@ -6,15 +6,6 @@ using Xunit;
 
 public class ScreenTests : GameTest
 {
-    static void Run(params string[] commands)
-    {
-        foreach (var c in commands) Host.Command(c);
-    }
-
-    static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
-
-    static string Active { get { return SceneManager.GetActiveScene().name; } }
-
     [Fact]
     public void TitleOnFirstStartPlaysTheCaptionsThenTheTitleAndButtons()
     {

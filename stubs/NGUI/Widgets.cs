@@ -37,12 +37,21 @@ public class UILabel : UIWidget
 
     public string text { get; set; } = "";
     public int fontSize { get; set; } = 16;
+    public int spacingX { get; set; }
+    public int spacingY { get; set; }
+    public Vector2 localSize { get { return new Vector2(width, height); } }
     public Overflow overflowMethod { get; set; }
+}
+
+public class UISpriteData
+{
+    public string name;
 }
 
 public class UISprite : UIWidget
 {
     public string spriteName { get; set; } = "";
+    public UISpriteData GetAtlasSprite() { return new UISpriteData { name = spriteName }; }
 }
 
 public class UI2DSprite : UIWidget

@@ -59,6 +59,7 @@ namespace UnityEngine
             var unit = orthographicSize * 2 / Screen.height;
             return transform.position + new Vector3((p.x - Screen.width / 2f) * unit, (p.y - Screen.height / 2f) * unit, p.z);
         }
+        public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), Vector3.forward); }
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             var unit = orthographicSize * 2 / Screen.height;

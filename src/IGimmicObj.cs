@@ -1,0 +1,7 @@
+/// <summary>
+/// タップされるとGameManagerから呼ばれるギミック
+/// </summary>
+public interface IGimmicObj
+{
+    void TapEvent();
+}
