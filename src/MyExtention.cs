@@ -23,4 +23,15 @@ public static class MyExtention
         }
         return children;
     }
+
+    // 二つのリストが同じ値を同じ順番で持つか
+    public static bool ListEqual(this List<int> _this, List<int> other)
+    {
+        if (_this.Count != other.Count) return false;
+        for (int i = 0; i < _this.Count; i++)
+        {
+            if (_this[i] != other[i]) return false;
+        }
+        return true;
+    }
 }
