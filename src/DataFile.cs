@@ -41,7 +41,7 @@ public class DataFile : MonoBehaviour
 					// 保存先フォルダの存在チェックを行う
 					if (!string.IsNullOrEmpty(www.text))
 					{
-						var savePath = Application.persistentDataPath + "/StageData.txt";
+						var savePath = Application.persistentDataPath + "/StageData/StageData.txt";
 
 						var directory = Path.GetDirectoryName(savePath);
 						if (!Directory.Exists(directory))

@@ -116,6 +116,10 @@ namespace GameServer
                 case "jsoncheck.php": return Read("jsoncheck.txt");
                 case "adcheck.php": return Read("adcheck.txt");
                 case "actpackage.php": return Read("actpackage.html");
+                case "str.php": return Read("share.txt");
+                case "hint.php": return Read("hint.html");
+                case "count.php": return "OK";
+                case "stagedata.php": return Read("stagedata.txt");
                 case "hinttext.php": return Read(Path.Combine("hints", request.Fields["stage"] + ".txt"));
             }
             if (request.Path.Contains("/json/") && request.Name.EndsWith(".json")) return Read(Path.Combine("json", request.Name));

@@ -216,6 +216,7 @@ namespace UnityEngine
             }
             return all.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
         public static GameObject FindWithTag(string tag) { return all.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag) { return all.Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 

@@ -30,9 +30,24 @@ namespace UnityEngine
         public void Play(string stateName) { state = stateName; }
     }
 
-    public class RectTransform : Transform { }
+    public class RectTransform : Transform
+    {
+        public Vector2 anchorMin { get; set; } = Vector2.zero;
+        public Vector2 anchorMax { get; set; } = Vector2.one;
+        public Vector2 sizeDelta { get; set; }
+    }
 
-    public class Canvas : Behaviour { }
+    public class Canvas : Behaviour
+    {
+        public Camera worldCamera { get; set; }
+        public float scaleFactor { get; set; } = 1f;
+        public static void ForceUpdateCanvases() { }
+    }
+
+    public static class RectTransformUtility
+    {
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint); }
+    }
 
     public class Collider : Component
     {
@@ -46,7 +61,8 @@ namespace UnityEngine
     {
         public static int width { get { return 720; } }
         public static int height { get { return 1280; } }
-        public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
+        /// <summary>The stand-in phone's notch and home bar take 80 px at the top and 40 at the bottom.</summary>
+        public static Rect safeArea { get { return new Rect(0, 40, width, height - 120); } }
     }
 
     /// <summary>An orthographic camera at its transform, one world unit a hundred pixels.</summary>
