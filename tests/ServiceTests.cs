@@ -217,6 +217,7 @@ public class ServiceTests : GameTest
     [Fact]
     public void DeviceValuesAreSavedAndTheSafeAreaPushesAnchorsIn()
     {
+        typeof(DeviceInfo).GetProperty("DpiRatio").GetSetMethod(true).Invoke(null, new object[] { 0f });
         typeof(DeviceInfo).TypeInitializer.Invoke(null, null);
         Assert.Equal(0, PlayerPrefs.GetInt("Dpi"));
         Assert.Equal(1f, PlayerPrefs.GetFloat("WebDpiRatio"));
