@@ -12,6 +12,12 @@ public static class MyExtention
         _this.color = new Color(_this.color.r, _this.color.g, _this.color.b, arg_alpha);
     }
 
+    // Colorの拡張(透明度を変えた色を返す)
+    public static Color SetColor(this Color _this, float arg_alpha)
+    {
+        return new Color(_this.r, _this.g, _this.b, arg_alpha);
+    }
+
     // 直下の子(孫は含まない)のコンポーネントを取得
     public static List<T> GetChildrenWithoutGrandchildren<T>(this Transform _this) where T : Component
     {

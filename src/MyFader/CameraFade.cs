@@ -292,7 +292,7 @@ namespace MyFader
                 // The frame past interval clamps to max.
                 min = Alpha;
 
-                loading_label.color.SetColor(Alpha);
+                loading_label.color = loading_label.color.SetColor(Alpha);
 
                 yield return null;
             }

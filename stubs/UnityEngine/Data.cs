@@ -87,6 +87,7 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
+        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
         public static void Quit() { PlayerPrefs.Save(); Console.WriteLine("Application.Quit"); }
     }
 

@@ -26,6 +26,8 @@ namespace UnityEngine
         /// <summary>Queues a press (true) or release (false) of the pointer for the next frame.</summary>
         public static void Press(bool pressed) { presses.Enqueue(pressed); }
 
+        static Vector3 last_position;
+
         internal static void BeginFrame()
         {
             if (presses.Count == 0) return;
@@ -34,7 +36,14 @@ namespace UnityEngine
             up = !p && held;
             held = p;
         }
-        internal static void EndFrame() { down = up = false; }
+        internal static void EndFrame() { down = up = false; last_position = mousePosition; }
+
+        /// <summary>"Mouse X" and "Mouse Y": the pointer's movement this frame.</summary>
+        public static float GetAxis(string axis)
+        {
+            var d = mousePosition - last_position;
+            return axis == "Mouse X" ? d.x * 0.1f : axis == "Mouse Y" ? d.y * 0.1f : 0f;
+        }
 
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }

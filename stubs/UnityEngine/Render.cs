@@ -4,7 +4,13 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
+        Material own;
         public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get; set; } = new Material();
+        /// <summary>This renderer's own copy of the shared material, made on first use.</summary>
+        public Material material { get { return own ?? (own = sharedMaterial = new Material(sharedMaterial)); } set { own = sharedMaterial = value; } }
+        public string sortingLayerName { get; set; } = "Default";
+        public int sortingOrder { get; set; }
     }
 
     public class SpriteRenderer : Renderer
@@ -21,7 +27,23 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
-    public class Material : Object { }
+    /// <summary>Holds its properties by name: floats, colours, textures and texture offsets.</summary>
+    public class Material : Object
+    {
+        readonly System.Collections.Generic.Dictionary<string, object> values = new System.Collections.Generic.Dictionary<string, object>();
+        public Material() { }
+        public Material(Material source) { foreach (var p in source.values) values[p.Key] = p.Value; name = source.name; }
+        T Get<T>(string key) { object v; return values.TryGetValue(key, out v) ? (T)v : default(T); }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public void SetFloat(string key, float value) { values[key] = value; }
+        public float GetFloat(string key) { return Get<float>(key); }
+        public void SetColor(string key, Color value) { values[key] = value; }
+        public Color GetColor(string key) { return Get<Color>(key); }
+        public void SetTexture(string key, Texture value) { values[key] = value; }
+        public Texture GetTexture(string key) { return Get<Texture>(key); }
+        public void SetTextureOffset(string key, Vector2 value) { values[key + "_ST"] = value; }
+        public Vector2 GetTextureOffset(string key) { return Get<Vector2>(key + "_ST"); }
+    }
 
     public class Animator : Behaviour
     {

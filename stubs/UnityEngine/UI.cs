@@ -1,10 +1,13 @@
 // Stand-in for Unity's uGUI: components that hold their values and draw nothing.
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color { get; set; } = Color.white;
+        public Material material { get; set; } = new Material();
     }
+
+    public class Mask : MonoBehaviour { }
 
     public class Image : Graphic { }
 
