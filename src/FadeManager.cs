@@ -88,7 +88,7 @@ public class FadeManager : Singleton<FadeManager>
 
     void _SetActive(bool active, float alpha)
     {
-        ngui.SetActive(true);
+        ngui.SetActive(active);
         ngui.SetColor(alpha);
     }
     

@@ -96,7 +96,7 @@ public class Flag<T> where T : IConvertible
         bool[] flags = new bool[temp.ToInt32(null)];
         Array array = Enum.GetValues(temp.GetType());
 
-        for (int i = 0; i < (flags.Length - 1); i++)
+        for (int i = 0; i < flags.Length; i++)
         {
             flags[i] = GetFlag((T)array.GetValue(i));
         }

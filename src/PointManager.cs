@@ -14,7 +14,7 @@ public class PointManager : MonoBehaviour
         //保存値がなければ推薦度10から開始
         int point = PlayerPrefs.GetInt("Init_Point", 10);
 
-        Change(point);
+        if (!PlayerPrefs.HasKey("Point")) Change(point);
     }
 
     /// <summary>

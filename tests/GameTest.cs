@@ -71,6 +71,29 @@ public abstract class GameTest : IDisposable
 
     protected static string Active { get { return SceneManager.GetActiveScene().name; } }
 
+    /// <summary>The pointer presses on the object at from, moves to to over some frames, and releases.</summary>
+    protected static void Drag(GameObject target, Vector3 from, Vector3 to, int frames = 5)
+    {
+        Input.target = target;
+        Input.mousePosition = from;
+        Input.Press(true);
+        Engine.Frame();
+        for (int i = 1; i <= frames; i++)
+        {
+            Input.mousePosition = Vector3.Lerp(from, to, (float)i / frames);
+            Engine.Frame();
+        }
+        Input.Press(false);
+        Engine.Frame();
+    }
+
+    /// <summary>A main camera in the scene, as the scene files hold one.</summary>
+    protected static Camera MainCamera()
+    {
+        var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        return camera.AddComponent<Camera>();
+    }
+
     /// <summary>What the run printed so far.</summary>
     protected IEnumerable<string> Printed { get { return output.ToString().TrimEnd('\n').Split('\n').Select(l => l.TrimEnd('\r')); } }
 

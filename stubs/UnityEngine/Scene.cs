@@ -163,6 +163,7 @@ namespace UnityEngine.SceneManagement
                 if (t == typeof(string)) return "";
                 if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
                 if (t == typeof(GameObject)) return Child(owner, field);
+                if (t == typeof(Transform)) return Child(owner, field).transform;
                 if (typeof(Component).IsAssignableFrom(t))
                 {
                     if (IsGame(t))
