@@ -27,17 +27,4 @@ public class EventDelegate
         if (list == null) return;
         foreach (var d in list.ToArray()) d.Execute();
     }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
-    {
-        var d = new EventDelegate(callback);
-        list.Add(d);
-        return d;
-    }
-
-    public static void Set(List<EventDelegate> list, Callback callback)
-    {
-        list.Clear();
-        Add(list, callback);
-    }
 }

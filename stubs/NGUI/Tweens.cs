@@ -59,8 +59,6 @@ public abstract class UITweener : MonoBehaviour
         Sample(factor, false);
     }
 
-    public void SetOnFinished(EventDelegate.Callback callback) { EventDelegate.Set(onFinished, callback); }
-    public void AddOnFinished(EventDelegate.Callback callback) { EventDelegate.Add(onFinished, callback); }
 }
 
 public class TweenAlpha : UITweener

@@ -12,7 +12,6 @@ public class UIRect : MonoBehaviour
     }
 
     public AnchorPoint leftAnchor = new AnchorPoint();
-    public AnchorPoint rightAnchor = new AnchorPoint();
     public AnchorPoint bottomAnchor = new AnchorPoint();
     public AnchorPoint topAnchor = new AnchorPoint();
     public virtual float alpha { get; set; } = 1f;

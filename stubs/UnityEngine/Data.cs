@@ -85,7 +85,6 @@ namespace UnityEngine
         }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
         public static void Quit() { PlayerPrefs.Save(); Console.WriteLine("Application.Quit"); }

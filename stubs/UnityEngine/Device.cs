@@ -15,7 +15,6 @@ namespace UnityEngine
         public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { Console.WriteLine("Handheld.SetActivityIndicatorStyle " + style); }
         public static void StartActivityIndicator() { Console.WriteLine("Handheld.StartActivityIndicator"); }
         public static void StopActivityIndicator() { Console.WriteLine("Handheld.StopActivityIndicator"); }
-        public static void Vibrate() { Console.WriteLine("Handheld.Vibrate"); }
     }
 }
 

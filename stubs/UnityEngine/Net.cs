@@ -96,12 +96,9 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
-        readonly HttpContent content;
         Http http;
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
-        UnityWebRequest(string url, string method, HttpContent content) : this(url, method) { this.content = content; }
         public static UnityWebRequest Get(string url) { return new UnityWebRequest(url, "GET"); }
-        public static UnityWebRequest Post(string url, WWWForm form) { return new UnityWebRequest(url, "POST", new FormUrlEncodedContent(form.fields)); }
         public string url { get; set; }
         public string method { get; set; }
         public int redirectLimit { get; set; }
@@ -109,14 +106,13 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
         public bool isDone { get { return http != null; } }
         public bool isNetworkError { get { return http != null && http.code == 0; } }
-        public bool isHttpError { get { return http != null && http.code >= 400; } }
         public string error { get { return http == null ? null : http.error; } }
         public long responseCode { get { return http == null ? 0 : http.code; } }
         public void SetRequestHeader(string name, string value) { headers[name] = value; }
         public UnityWebRequestAsyncOperation Send() { return SendWebRequest(); }
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            http = new Http(url, method, content, headers);
+            http = new Http(url, method, null, headers);
             downloadHandler.bytes_value = http.bytes;
             return new UnityWebRequestAsyncOperation { isDone = true };
         }

@@ -38,7 +38,6 @@ namespace UnityEngine
         public void SetFloat(string key, float value) { values[key] = value; }
         public float GetFloat(string key) { return Get<float>(key); }
         public void SetColor(string key, Color value) { values[key] = value; }
-        public Color GetColor(string key) { return Get<Color>(key); }
         public void SetTexture(string key, Texture value) { values[key] = value; }
         public Texture GetTexture(string key) { return Get<Texture>(key); }
         public void SetTextureOffset(string key, Vector2 value) { values[key + "_ST"] = value; }

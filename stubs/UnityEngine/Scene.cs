@@ -21,8 +21,6 @@ namespace UnityEngine.SceneManagement
         internal readonly SceneHandle handle;
         internal Scene(SceneHandle handle) { this.handle = handle; }
         public string name { get { return handle == null ? null : handle.name; } }
-        public bool isLoaded { get { return handle != null && handle.loaded; } }
-        public bool IsValid() { return handle != null; }
         public GameObject[] GetRootGameObjects()
         {
             var h = handle;
@@ -51,7 +49,6 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount { get { return loaded.Count; } }
         public static Scene GetSceneAt(int index) { return new Scene(loaded[index]); }
         public static Scene GetActiveScene() { return new Scene(ActiveHandle); }
-        public static Scene GetSceneByName(string name) { return new Scene(loaded.FirstOrDefault(h => h.name == name)); }
 
         public static void LoadScene(string name) { LoadScene(name, LoadSceneMode.Single); }
         public static void LoadScene(string name, LoadSceneMode mode)
