@@ -27,8 +27,8 @@ public class ScreenTests : GameTest
         Assert.Contains("OpenURL: https://line.me/S/sticker/1213550", Printed);
         Assert.True(AdInterstitial.IsExclusion);
 
-        Run("call TitleManager.OnCollection", "wait 3");
-        Assert.Equal("Collection", Active);
+        Run("call TitleManager.OnSelectBtn", "wait 3");
+        Assert.Equal("Select", Active);
         Assert.Equal("起動", PlayerPrefs.GetString("初回起動"));
     }
 
@@ -48,8 +48,8 @@ public class ScreenTests : GameTest
         Run("call TitleManager.OnActPackageClose", "wait 3");
         Assert.True(panel == null);
         Assert.False(title.block.activeSelf);
-        Run("call TitleManager.OnSelectBtn", "wait 3");
-        Assert.Equal("Select", Active);
+        Run("call TitleManager.OnStartBtn", "wait 3");
+        Assert.Equal("Stage01", Active);
     }
 
     [Fact]
@@ -65,6 +65,8 @@ public class ScreenTests : GameTest
         Run("call Openning.TapScreen", "wait 3");
         Assert.False(op.scrtap.activeSelf);
         Assert.Null(AudioController.Music);
+        Run("wait 2");
+        Assert.Equal("Stage01", Active);
     }
 
     [Fact]
@@ -140,5 +142,7 @@ public class ScreenTests : GameTest
         Assert.Equal("Result", Active);
         Run("set HalfEnd.texts 4", "load HalfEnd", "wait 16");
         Assert.True(Find<HalfEnd>().btn.activeSelf);
+        Run("call HalfEnd.OnTapBtn", "wait 4");
+        Assert.Equal("Stage11", Active);
     }
 }
