@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class AudioObject
 {
-    public string audioID { get; internal set; }
     public float clipLength { get { return 0f; } }
 }
 
@@ -14,11 +13,11 @@ public static class AudioController
     public static string Music { get; private set; }
     public static bool IsPaused { get; private set; }
 
-    public static AudioObject Play(string audioID) { playing.Add(audioID); return new AudioObject { audioID = audioID }; }
+    public static AudioObject Play(string audioID) { playing.Add(audioID); return new AudioObject(); }
     public static void Stop(string audioID) { playing.Remove(audioID); }
     public static void Stop(string audioID, float fadeOut) { Stop(audioID); }
     public static bool IsPlaying(string audioID) { return playing.Contains(audioID); }
-    public static AudioObject PlayMusic(string audioID) { Music = audioID; return new AudioObject { audioID = audioID }; }
+    public static AudioObject PlayMusic(string audioID) { Music = audioID; return new AudioObject(); }
     public static void StopMusic(float fadeOut) { Music = null; }
     public static void PauseAll() { IsPaused = true; }
     public static void UnpauseAll() { IsPaused = false; }

@@ -8,9 +8,7 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position { get; internal set; }
-        public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
-        public int tapCount { get; internal set; }
     }
 
     public static class Input
@@ -76,9 +74,7 @@ namespace UnityEngine
             return new Touch
             {
                 position = mousePosition,
-                deltaPosition = mousePosition - last_position,
-                phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : moved ? TouchPhase.Moved : TouchPhase.Stationary,
-                tapCount = 1
+                phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : moved ? TouchPhase.Moved : TouchPhase.Stationary
             };
         }
     }

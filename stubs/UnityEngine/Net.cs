@@ -64,15 +64,12 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly Http http;
-        public WWW(string url) { this.url = url; http = new Http(url, "GET", null, null); }
+        public WWW(string url) { http = new Http(url, "GET", null, null); }
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             http = new Http(url, "POST", new FormUrlEncodedContent(form.fields), null);
         }
-        public string url { get; private set; }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public string error { get { return http.error; } }
         public byte[] bytes { get { return http.bytes; } }
         public string text { get { return Encoding.UTF8.GetString(http.bytes); } }
@@ -87,7 +84,6 @@ namespace UnityEngine.Networking
     public class DownloadHandler
     {
         internal byte[] bytes_value = new byte[0];
-        public byte[] data { get { return bytes_value; } }
         public string text { get { return Encoding.UTF8.GetString(bytes_value); } }
     }
 
@@ -102,7 +98,6 @@ namespace UnityEngine.Networking
         public string url { get; set; }
         public string method { get; set; }
         public int redirectLimit { get; set; }
-        public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
         public bool isDone { get { return http != null; } }
         public bool isNetworkError { get { return http != null && http.code == 0; } }

@@ -192,17 +192,6 @@ namespace UnityEngine
             list.AddRange(go.components.OfType<T>());
             foreach (Transform child in go.transform) Collect(child.gameObject, inactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.components.OfType<T>().FirstOrDefault();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public static GameObject Find(string name)
         {
@@ -215,8 +204,7 @@ namespace UnityEngine
             }
             return all.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject FindWithTag(string tag) { return all.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
+        public static GameObject FindGameObjectWithTag(string tag) { return all.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
 
         public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
@@ -251,8 +239,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) { return game_object.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return game_object.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return game_object.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return game_object.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return game_object.CompareTag(t); }
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { game_object.SendMessage(method, value, options); }
         public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { game_object.BroadcastMessage(method, value, options); }
     }

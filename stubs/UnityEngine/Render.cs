@@ -89,7 +89,7 @@ namespace UnityEngine
     /// <summary>An orthographic camera at its transform, one world unit a hundred pixels.</summary>
     public class Camera : Behaviour
     {
-        public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")) ?? FindObjectOfType<Camera>(); } }
+        public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera") ?? FindObjectOfType<Camera>(); } }
         public float orthographicSize { get; set; } = 6.4f;
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
