@@ -420,6 +420,7 @@ public class Manager09 : GameManager
                     ItemGet("item_medicinebox_st09_2", false, false);
                     ItemGet("item_medicinebox_st09_3", false, false);
                     medic1cnt = 0; medic2cnt = 0; medic3cnt = 0;
+                    bag1[0] = bag1[1] = bag2[0] = bag2[1] = bag3[0] = bag3[1] = 0;
                     // Hides every placed bottle. medic1_1.Count sets the range, so all nine lists
                     // need at least that many entries.
                     for (int a = 0; a < medic1_1.Count; a++)
@@ -446,6 +447,7 @@ public class Manager09 : GameManager
                 ItemGet("item_medicinebox_st09_2", false, false);
                 ItemGet("item_medicinebox_st09_3", false, false);
                 medic1cnt = 0; medic2cnt = 0; medic3cnt = 0;
+                bag1[0] = bag1[1] = bag2[0] = bag2[1] = bag3[0] = bag3[1] = 0;
                 for (int a = 0; a < medic1_1.Count; a++)
                 {
                     medic1_1[a].SetActive(false); medic1_2[a].SetActive(false); medic1_3[a].SetActive(false);
@@ -470,6 +472,7 @@ public class Manager09 : GameManager
             ItemGet("item_medicinebox_st09_2", false, false);
             ItemGet("item_medicinebox_st09_3", false, false);
             medic1cnt = 0; medic2cnt = 0; medic3cnt = 0;
+            bag1[0] = bag1[1] = bag2[0] = bag2[1] = bag3[0] = bag3[1] = 0;
             for (int a = 0; a < medic1_1.Count; a++)
             {
                 medic1_1[a].SetActive(false); medic1_2[a].SetActive(false); medic1_3[a].SetActive(false);

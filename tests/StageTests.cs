@@ -133,9 +133,13 @@ public class StageTests : GameTest
         var lists = new[] { "1_1", "1_2", "1_3", "2_1", "2_2", "2_3", "3_1", "3_2", "3_3" }.Select(l => "set Manager09.medic" + l + " 6");
         Stage(9, lists.Concat(new[] { "set Manager09.numtext 3" }).ToArray());
         var game = Find<Manager09>();
-        Play("close", "select 0", "OnMedicBag1", "OnMedicBag1", "select 1", "OnMedicBag2", "OnMedicBag2", "select 2", "OnMedicBag3", "OnMedicBag3", "close");
+        Play("close", "select 0", "OnMedicBag1", "OnMedicBag2", "select 1", "OnMedicBag1", "OnMedicBag3", "select 2", "OnMedicBag3", "OnMedicBag3", "close");
         Assert.Equal("2", game.numtext[0].text);
         Assert.Equal("item_medicinebox_st09_1", game.item.box_state[0]);
+        // A second wrong sort is judged on its own bottles, not on the last round's
+        Play("select 0", "OnMedicBag2", "OnMedicBag2", "select 1", "OnMedicBag2", "OnMedicBag2", "select 2", "OnMedicBag2", "OnMedicBag2", "close", "wait 5");
+        Assert.False(PlayerPrefs.HasKey("ClearStage9"));
+        Assert.Equal("2", game.numtext[1].text);
         Play("select 0", "OnMedicBag1", "OnMedicBag2", "select 1", "OnMedicBag1", "OnMedicBag3", "select 2", "OnMedicBag2", "OnMedicBag3", "close");
         Cleared(9);
     }
