@@ -28,6 +28,7 @@ public abstract class GameTest : IDisposable
         foreach (var go in GameObject.all.Where(g => g.transform.parent == null && g.name != "ServerExamination").ToList()) go.DestroyNow();
         Environment.SetEnvironmentVariable("GAME_SERVER", null);
         PlayerPrefs.DeleteAll();
+        Host.sets.Clear();
         AdInterstitial.IsExclusion = false;
         foreach (var f in typeof(AdDataUtility).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => f.FieldType.Namespace == "AdData")) f.SetValue(null, null);
         Console.SetOut(TextWriter.Synchronized(output));

@@ -73,7 +73,7 @@ public class ScreenTests : GameTest
     public void SelectOpensClearedStagesNextOnesAndUncoversTheScreen()
     {
         PlayerPrefs.SetString("ClearStage1", "Clear");
-        Run("set SelectManager.clears 16", "set SelectManager.gray 16", "set SelectManager.stagecols 16", "load Select", "wait 1");
+        Run("set SelectManager.clears 16", "set SelectManager.gray 16", "set SelectManager.stagecols 16", "set TweenColor.enabled false", "load Select", "wait 1");
         var select = Find<SelectManager>();
 
         Assert.False(select.gray[0].activeSelf);

@@ -67,12 +67,12 @@ public class TweenAlpha : UITweener
     public float to = 1f;
     public float value
     {
-        get { var rect = GetComponent<UIRect>(); if (rect != null) return rect.alpha; var sr = GetComponent<SpriteRenderer>(); return sr != null ? sr.color.a : 1f; }
+        get { var rect = gameObject.Held<UIRect>(); if (rect != null) return rect.alpha; var sr = gameObject.Held<SpriteRenderer>(); return sr != null ? sr.color.a : 1f; }
         set
         {
-            var rect = GetComponent<UIRect>();
+            var rect = gameObject.Held<UIRect>();
             if (rect != null) { rect.alpha = value; return; }
-            var sr = GetComponent<SpriteRenderer>();
+            var sr = gameObject.Held<SpriteRenderer>();
             if (sr != null) { var c = sr.color; c.a = value; sr.color = c; }
         }
     }
@@ -93,8 +93,14 @@ public class TweenColor : UITweener
     public Color to = Color.white;
     public Color value
     {
-        get { var w = GetComponent<UIWidget>(); return w != null ? w.color : Color.white; }
-        set { var w = GetComponent<UIWidget>(); if (w != null) w.color = value; }
+        get { var w = gameObject.Held<UIWidget>(); if (w != null) return w.color; var sr = gameObject.Held<SpriteRenderer>(); return sr != null ? sr.color : Color.white; }
+        set
+        {
+            var w = gameObject.Held<UIWidget>();
+            if (w != null) { w.color = value; return; }
+            var sr = gameObject.Held<SpriteRenderer>();
+            if (sr != null) sr.color = value;
+        }
     }
     protected override void OnUpdate(float at, bool isFinished) { value = Color.Lerp(from, to, at); }
 }

@@ -68,14 +68,33 @@ public class UIPanel : UIRect
     public int depth { get; set; }
 }
 
+/// <summary>A tap flips it (in a group, turns it on and the group's others off); each change runs onChange.</summary>
 public class UIToggle : MonoBehaviour
 {
+    public static UIToggle current;
+    public int group;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
     public bool value { get; set; }
+
+    void OnClick() { Set(group == 0 ? !value : true); }
+    void Set(bool state)
+    {
+        if (state == value) return;
+        if (state && group != 0)
+            foreach (var other in FindObjectsOfType<UIToggle>()) if (other != this && other.group == group) other.Set(false);
+        value = state;
+        var before = current;
+        current = this;
+        EventDelegate.Execute(onChange);
+        current = before;
+    }
 }
 
 public class UIInput : MonoBehaviour
 {
     public string value { get; set; } = "";
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
 }
 
 public class UIEventTrigger : MonoBehaviour
@@ -100,7 +119,7 @@ public class AnimatedAlpha : MonoBehaviour
     public float alpha = 1f;
     void LateUpdate()
     {
-        var rect = GetComponent<UIRect>();
+        var rect = gameObject.Held<UIRect>();
         if (rect != null) rect.alpha = alpha;
     }
 }

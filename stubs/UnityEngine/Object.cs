@@ -144,6 +144,11 @@ namespace UnityEngine
         {
             var c = AddInternal((Component)Activator.CreateInstance(type, true));
             c.name = name;
+            if (placeholder && SceneManager.Building == null)
+            {
+                SceneManager.Fill(c, this);
+                if (SceneManager.placeholderAdded != null) SceneManager.placeholderAdded(c);
+            }
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { r.m_Type0, r.m_Type1 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
@@ -175,6 +180,8 @@ namespace UnityEngine
             if (c == null && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) c = AddComponent(type);
             return c;
         }
+        /// <summary>The component of that type the object holds, without a placeholder's adding it (for the stand-ins).</summary>
+        internal T Held<T>() where T : class { return components.OfType<T>().FirstOrDefault(); }
         public Component GetComponent(string type) { return components.FirstOrDefault(x => x.GetType().Name == type); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }

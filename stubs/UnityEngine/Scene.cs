@@ -38,6 +38,8 @@ namespace UnityEngine.SceneManagement
         public static readonly Dictionary<string, Type[]> table = new Dictionary<string, Type[]>();
         /// <summary>Runs after a scene's objects are made and filled, before Awake (the host's `set` data).</summary>
         public static Action<Scene> beforeAwake;
+        /// <summary>Runs for a component added to a placeholder after its scene's load, before its Awake (the host's `set` data).</summary>
+        public static Action<Component> placeholderAdded;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         internal static readonly SceneHandle DontDestroyScene = new SceneHandle("DontDestroyOnLoad");
@@ -112,6 +114,10 @@ namespace UnityEngine.SceneManagement
                     go.AddComponent(type);
                     roots.Add(go);
                 }
+                // Every scene file holds a main camera and the UI camera
+                if (!roots.Any(g => g.Held<Camera>() != null))
+                    foreach (var tag in new[] { "MainCamera", "UICamera" })
+                        roots.Add(new GameObject(tag == "MainCamera" ? "Main Camera" : tag, typeof(Camera)) { tag = tag });
                 var filler = new Filler(scene);
                 foreach (var go in roots) filler.FillTree(go);
                 if (beforeAwake != null) beforeAwake(new Scene(scene));
@@ -125,6 +131,13 @@ namespace UnityEngine.SceneManagement
             Time.LevelLoaded();
             foreach (var go in new Scene(scene).GetRootGameObjects()) Engine.ActivateTree(go);
             if (sceneLoaded != null) sceneLoaded(new Scene(scene), mode);
+        }
+
+        /// <summary>Fills the null serialized fields of an object made after its scene's load (a placeholder's added component, a host's list entry).</summary>
+        internal static object Fill(object target, GameObject owner)
+        {
+            new Filler(owner.transform.root.gameObject.scene_handle).FillObject(target, owner, 0);
+            return target;
         }
 
         /// <summary>Fills the null serialized fields of the scene's src/ components, as a scene file would hold them.</summary>
@@ -142,7 +155,7 @@ namespace UnityEngine.SceneManagement
                 foreach (Transform child in go.transform) FillTree(child.gameObject);
             }
 
-            void FillObject(object target, GameObject owner, int depth)
+            internal void FillObject(object target, GameObject owner, int depth)
             {
                 if (depth > 6 || !done.Add(target)) return;
                 foreach (var f in JsonUtility.SerializedFields(target.GetType()))
@@ -184,6 +197,7 @@ namespace UnityEngine.SceneManagement
                     if (IsGame(t)) FillObject(so, owner, depth + 1);
                     return so;
                 }
+                if (t == typeof(Material)) return new Material();
                 if (typeof(Object).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface) return null;
                 if (typeof(IList).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
                 {
