@@ -29,14 +29,15 @@ namespace UnityEngine
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
-    /// <summary>A ray hits the object the host's pointer names, when it has an enabled collider.</summary>
+    /// <summary>A ray hits the object the host's pointer names, when it has an enabled collider (a placeholder holds one, as its scene file would).</summary>
     public static class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, Mathf.Infinity); }
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
             var target = Input.target;
-            var c = target != null && target.activeInHierarchy ? target.GetComponents<Collider>().FirstOrDefault(x => x.enabled) : null;
+            var c = target != null && target.activeInHierarchy ? target.GetComponent<Collider>() : null;
+            if (c != null && !c.enabled) c = null;
             hit = new RaycastHit { collider = c };
             return c != null;
         }
