@@ -33,7 +33,10 @@ public class AdManager : Singleton<AdManager>
     public void Init()
     {
         if (isinit) return;
-        GoogleAdsData data = AdDataUtility.AdmobData;
+        // The served data may not parse: then no banners, as AdInterstitial goes on without a network it cannot read
+        GoogleAdsData data = null;
+        try { data = AdDataUtility.AdmobData; }
+        catch (Exception e) { Debug.LogWarning("AdManager----->Admob Data " + e.Message); }
         if (data == null)
         {
             Debug.LogWarning("AdManager----->Admob Data None");

@@ -94,7 +94,6 @@ namespace NendUnityPlugin.AD.FullBoard
         public void Show()
         {
             if (!loaded) return;
-            loaded = false;
             Platform.NendPlatform.Print("show fullboard", spotid);
             if (AdShown != null) AdShown(this);
             AdLog.NextFrame(() => { if (AdDismissed != null) AdDismissed(this); });

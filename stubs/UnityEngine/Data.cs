@@ -83,7 +83,11 @@ namespace UnityEngine
         {
             get { return string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
+        /// <summary>The phone's language: GAME_LANGUAGE (a SystemLanguage name), Japanese when unset.</summary>
+        public static SystemLanguage systemLanguage
+        {
+            get { var name = Environment.GetEnvironmentVariable("GAME_LANGUAGE"); return string.IsNullOrEmpty(name) ? SystemLanguage.Japanese : (SystemLanguage)Enum.Parse(typeof(SystemLanguage), name); }
+        }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }

@@ -20,7 +20,8 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
-    /// <summary>Java classes do not exist here: each call prints and returns the default value.</summary>
+    /// <summary>Java classes do not exist here: each call prints and returns the default value, but for the
+    /// phone's dpi (GAME_DPI) and the goodAD plug-in's show, which answers by messages to the game's receiver object.</summary>
     public class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className) : base(className) { }
@@ -30,8 +31,26 @@ namespace UnityEngine
     {
         readonly string name;
         public AndroidJavaObject(string className, params object[] args) { name = className; }
-        public void CallStatic(string method, params object[] args) { System.Console.WriteLine("AndroidJavaClass " + name + "." + method + "(" + string.Join(", ", args) + ")"); }
-        public T CallStatic<T>(string method, params object[] args) { CallStatic(method, args); return default(T); }
+        public void CallStatic(string method, params object[] args)
+        {
+            System.Console.WriteLine("AndroidJavaClass " + name + "." + method + "(" + string.Join(", ", args) + ")");
+            if (method != "showGoodAdWithSimpleCallBack") return;
+            var receiver = GameObject.Find("GooadAdInste");
+            if (receiver == null) return;
+            receiver.SendMessage("PlayGoodAdMovie", SendMessageOptions.DontRequireReceiver);
+            AdStandIn.AdLog.NextFrame(() =>
+            {
+                if (!receiver) return;
+                receiver.SendMessage("EndedGoodAdMovie", SendMessageOptions.DontRequireReceiver);
+                receiver.SendMessage("CloseReceiver", SendMessageOptions.DontRequireReceiver);
+            });
+        }
+        public T CallStatic<T>(string method, params object[] args)
+        {
+            CallStatic(method, args);
+            var dpi = System.Environment.GetEnvironmentVariable("GAME_DPI");
+            return method == "GetDPI" && !string.IsNullOrEmpty(dpi) ? (T)(object)int.Parse(dpi) : default(T);
+        }
         public void Dispose() { }
     }
 }
