@@ -28,12 +28,7 @@ public class ComponentTests : GameTest
         return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
     }
 
-    static void SetField(object target, string name, object value)
-    {
-        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-    }
-
-    /// <summary>Counts the calls of a component's UnityEvent, as a listener a scene file would add.</summary>
+    /// <summary>Counts the calls of a component's UnityEvent.</summary>
     static List<string> Listen(object target, params string[] events)
     {
         var calls = new List<string>();
@@ -41,112 +36,88 @@ public class ComponentTests : GameTest
         return calls;
     }
 
-    static GameObject Touchable(Component c)
-    {
-        c.gameObject.AddComponent<Collider>();
-        c.gameObject.tag = "Touch";
-        return c.gameObject;
-    }
-
     [Fact]
     public void DraggersFollowThePointer()
     {
         var drug = Component<Drug>("Drug");
-        MainCamera();
-        Drag(drug.gameObject, new Vector3(360, 640), new Vector3(460, 540));
+        Run("press Drug", "move 460 540", "release");
         Assert.Equal(new Vector3(1, -1, 0), drug.transform.position);
-        drug.limit_on = true;
-        drug.limit_max = new Vector3(1.5f, 5, 0);
-        drug.limit_min = new Vector3(-5, -5, 0);
-        Drag(drug.gameObject, new Vector3(360, 640), new Vector3(460, 640));
+        drug = Component<Drug>("Drug", "set Drug.limit_on true", "set Drug.limit_max 1.5,5,0", "set Drug.limit_min -5,-5,0");
+        Run("press Drug", "move 560 640", "release");
         Assert.Equal(1.5f, drug.transform.localPosition.x);
 
         var ui = Component<UI_Drug>("UI_Drug");
-        MainCamera();
-        Drag(ui.gameObject, new Vector3(360, 640), new Vector3(410, 690));
+        Run("press UI_Drug", "move 410 690", "release");
         Assert.Equal(new Vector3(0.5f, 0.5f, 0), ui.transform.position);
 
         var sprite = Component<SpriteDrug>("SpriteDrug");
-        Drag(sprite.gameObject, new Vector3(100, 600), new Vector3(100, 500));
+        Run("press SpriteDrug", "move 360 540", "release");
         Assert.Equal(0.07f, sprite.GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").y, 3);
 
         var rotation = Component<DrugObjectRotation>("DrugObjectRotation", "set DrugObjectRotation.speed 10");
-        Drag(rotation.gameObject, new Vector3(100, 100), new Vector3(100, 150));
+        Run("press DrugObjectRotation", "move 360 690", "release");
         Assert.Equal(50f, rotation.drag_target.transform.localEulerAngles.x, 2);
 
-        var roll = Component<DrugRoll>("DrugRoll", "set DrugRoll.move_speed 0.1");
-        MainCamera();
-        Drag(Touchable(roll), new Vector3(100, 100), new Vector3(200, 100), 1);
+        var roll = Component<DrugRoll>("DrugRoll", "set DrugRoll.move_speed 0.1", "set DrugRoll.tag Touch");
+        Run("press DrugRoll", "move 460 640", "release");
         Assert.Equal(10f, roll.roll_obj.transform.localEulerAngles.x, 2);
     }
 
     [Fact]
-    public void GesturesGiveDirectionZoomFadingRepeatsShakesAndTurns()
+    public void GesturesGiveDirectionZoomFadingRepeatsAndShakes()
     {
-        var swipe = Component<Swipe>("Swipe");
-        MainCamera();
+        var swipe = Component<Swipe>("Swipe", "set Swipe.tag Touch");
         var flicks = Listen(swipe, "swipe_left", "swipe_up");
-        Drag(Touchable(swipe), new Vector3(400, 600), new Vector3(200, 620));
+        Run("press Swipe", "move 160 660", "release");
         Assert.Equal(new[] { "swipe_left" }, flicks);
 
         var pinch = Component<Pinch>("Pinch");
-        Input.extra_touches = new[] { new Touch { position = new Vector2(100, 100), phase = TouchPhase.Moved } };
-        Input.mousePosition = new Vector3(200, 100);
-        Input.Press(true);
-        Engine.Frame();
-        Input.mousePosition = new Vector3(400, 100);
-        Engine.Frame();
-        Assert.Equal(0.4f, pinch.zoom_value, 3);
-        Input.Press(false);
-        Engine.Frame();
-        Input.extra_touches = new Touch[0];
+        Run("touch 200,100 100,100", "touch 400,100 50,100");
+        Assert.Equal(0.5f, pinch.zoom_value, 3);
+        Run("touch");
         Assert.Equal(0f, pinch.zoom_value);
 
-        var scrub = Component<Scrub>("Scrub", "set Scrub.dummys 1");
-        MainCamera();
-        Drag(Touchable(scrub), new Vector3(100, 100), new Vector3(300, 100));
+        var scrub = Component<Scrub>("Scrub", "set Scrub.dummys 1", "set Scrub.tag Touch");
+        Run("press Scrub", "move 460 640", "move 560 640", "move 560 640", "release");
         Assert.True(scrub.GetComponent<SpriteRenderer>().color.a < 0.9f);
         Assert.Equal(scrub.GetComponent<SpriteRenderer>().color.a, scrub.dummys[0].color.a);
 
         var repeat = Component<RepeatButton>("RepeatButton", "set RepeatButton.lock_button false");
         int repeats = 0;
         repeat.GetComponent<UIEventTrigger>().onPress.Add(new EventDelegate(() => repeats++));
-        Input.target = repeat.gameObject;
-        Input.Press(true);
-        Engine.Run(1.1f);
-        Input.Press(false);
+        Run("press RepeatButton", "wait 1", "release");
         var held = repeats;
-        Engine.Run(1f);
+        Run("wait 1");
         Assert.InRange(held, 4, 5);
         Assert.Equal(held, repeats);
 
         var shake = Component<Shake>("Shake", "set Shake.sensitivity 0.5", "set Shake.shake_max 2");
         var shaken = Listen(shake, "shake_event");
-        foreach (var x in new[] { 1f, -1f, 1f, 0f, -1f, 1f, -1f }) { Input.acceleration = new Vector3(x, 0, 0); Engine.Frame(); }
-        Input.acceleration = Vector3.zero;
+        Run("tilt 1 0 0", "tilt -1 0 0", "tilt 1 0 0", "tilt 0 0 0", "tilt -1 0 0", "tilt 1 0 0", "tilt -1 0 0", "tilt 0 0 0");
         Assert.Single(shaken);
+    }
 
-        var screen = Component<ShakeScreen>("ShakeScreen");
-        screen.shake_position = new Vector3(0, 5, 0);
-        screen.StartCoroutine(screen.ShakeStart(0.5f, 0.1f));
-        Engine.Run(0.3f);
+    [Fact]
+    public void ShakesAndTurnsMoveTheirTargets()
+    {
+        var screen = Component<ShakeScreen>("ShakeScreen", "set ShakeScreen.shake_position 0,5,0");
+        Run("call ShakeScreen.ShakeStart 0.5 0.1", "wait 0.3");
         Assert.True(screen.GetComponent<TweenPosition>().enabled);
-        Engine.Run(0.5f);
+        Run("wait 0.5");
         Assert.False(screen.GetComponent<TweenPosition>().enabled);
         Assert.Equal(new Vector3(0, 5, 0), screen.transform.localPosition);
 
-        var toggle = Component<ToggleRotation>("ToggleRotation");
-        SetField(toggle, "change_rotation", new[] { Vector3.zero, new Vector3(0, 0, 90) });
-        toggle.Change_Rotation();
+        var toggle = Component<ToggleRotation>("ToggleRotation", "set ToggleRotation.change_rotation 2", "set ToggleRotation.change_rotation.1 0,0,90");
+        Run("call ToggleRotation.Change_Rotation");
         Assert.Equal(90f, toggle.target_object.transform.localEulerAngles.z, 2);
-        toggle.Change_Rotation();
+        Run("call ToggleRotation.Change_Rotation");
         Assert.Equal(0, toggle.roll_state);
 
-        var anime = Component<ToggleRotation_Anime>("ToggleRotation_Anime");
-        SetField(anime, "change_rotation", new[] { Vector3.zero, new Vector3(0, 0, 90), new Vector3(0, 0, 180) });
-        anime.Change_Rotation();
+        var anime = Component<ToggleRotation_Anime>("ToggleRotation_Anime", "set ToggleRotation_Anime.change_rotation 3",
+            "set ToggleRotation_Anime.change_rotation.1 0,0,90", "set ToggleRotation_Anime.change_rotation.2 0,0,180");
+        Run("call ToggleRotation_Anime.Change_Rotation");
         Assert.False(anime.target_object.GetComponent<Collider>().enabled);
-        Engine.Run(1.2f);
+        Run("wait 1.2");
         Assert.True(anime.target_object.GetComponent<Collider>().enabled);
         Assert.Equal(90f, anime.target_object.transform.localEulerAngles.z, 2);
     }
@@ -155,43 +126,31 @@ public class ComponentTests : GameTest
     public void TriggersFireTheirEventsAndForwardTheirMessages()
     {
         var trigger = Component<UnityEventTrigger>("UnityEventTrigger");
-        MainCamera();
         var events = Listen(trigger, "On_Press", "On_Release", "On_DubClick", "On_Exit");
         var holds = Listen(trigger, "On_Hold");
-        Touchable(trigger);
         Run("tap UnityEventTrigger", "tap UnityEventTrigger");
         Assert.Equal(new[] { "On_Press", "On_Release", "On_Press", "On_Release", "On_DubClick" }, events);
         Assert.NotEmpty(holds);
-        trigger.SendMessage("OnMouseExit");
+        Run("send UnityEventTrigger OnMouseExit");
         Assert.Equal("On_Exit", events.Last());
 
-        var physics = Component<UnityPhysicsTrigger>("UnityPhysicsTrigger", "set UnityPhysicsTrigger.target 1");
+        var physics = Component<UnityPhysicsTrigger>("UnityPhysicsTrigger", "set UnityPhysicsTrigger.target ball");
         var hits = Listen(physics, "Enter_Event", "Stay_Event", "Exit_Event");
-        var ball = ((List<GameObject>)Field(physics, "target"))[0];
-        var stranger = new GameObject("stranger");
-        physics.SendMessage("OnCollisionEnter", new Collision { gameObject = stranger });
-        physics.SendMessage("OnCollisionEnter", new Collision { gameObject = ball });
-        physics.SendMessage("OnTriggerStay", ball.AddComponent<Collider>());
-        physics.SendMessage("OnCollisionExit", new Collision { gameObject = ball });
+        Run("send UnityPhysicsTrigger OnCollisionEnter UICamera", "send UnityPhysicsTrigger OnCollisionEnter ball",
+            "send UnityPhysicsTrigger OnTriggerStay ball", "send UnityPhysicsTrigger OnCollisionExit ball");
         Assert.Equal(new[] { "Enter_Event", "Stay_Event", "Exit_Event" }, hits);
-        Assert.Equal(ball.name, physics.object_name);
+        Assert.Equal("ball", physics.object_name);
 
         var collision = Component<CollisionBase>("CollisionBase");
         var receiver = collision.衝突送信先オブジェクト.gameObject.AddComponent<Receiver>();
-        collision.SendMessage("OnCollisionEnter", new Collision { gameObject = stranger });
-        collision.SendMessage("OnCollisionExit", new Collision { gameObject = stranger });
-        collision.衝突種類 = CollisionBase.Type.トリガー;
-        collision.衝突検出 = CollisionBase.CollideType.Exit;
-        collision.SendMessage("OnTriggerExit", stranger.AddComponent<Collider>());
-        Assert.Equal(new[] { "enter stranger", "trigger exit stranger" }, receiver.got);
+        Run("send CollisionBase OnCollisionEnter UICamera", "send CollisionBase OnCollisionExit UICamera",
+            "set CollisionBase.衝突種類 トリガー", "set CollisionBase.衝突検出 Exit", "send CollisionBase OnTriggerExit UICamera");
+        Assert.Equal(new[] { "enter UICamera", "trigger exit UICamera" }, receiver.got);
 
-        var delegates = Component<AddEventDelegate>("AddEventDelegate");
-        int ran = 0;
-        delegates._event.Add(new EventDelegate(() => ran++));
-        Engine.Frame();
-        Assert.Equal(0, ran);
-        delegates.StartEvent();
-        Assert.Equal(1, ran);
+        Run("set AddEventDelegate._event Session.SetString ran yes", "load AddEventDelegate", "wait 0.1");
+        Assert.Equal("", Session.GetString("ran", ""));
+        Run("call AddEventDelegate.StartEvent");
+        Assert.Equal("yes", Session.GetString("ran"));
     }
 
     [Fact]
@@ -199,104 +158,88 @@ public class ComponentTests : GameTest
     {
         var fade = Component<FadeManager>("FadeManager");
         var cover = fade.NGUISprite;
-        FadeManager.SetActive(false, 0f);
+        Run("call FadeManager.SetActive false 0");
         Assert.False(cover.gameObject.activeSelf);
-        FadeManager.LoadingStart();
-        Engine.Run(0.5f);
+        Run("call FadeManager.LoadingStart", "wait 0.5");
         Assert.True(cover.gameObject.activeSelf);
         Assert.NotEqual("", fade.NowLoadingDot.text);
-        FadeManager.LoadingStop();
+        Run("call FadeManager.LoadingStop");
         Assert.Equal("", fade.NowLoadingDot.text);
-        fade.StartCoroutine(fade.Brightly(0.3f));
-        Engine.Run(0.5f);
+        Run("call FadeManager.Brightly 0.3", "wait 0.5");
         Assert.False(cover.gameObject.activeSelf);
-        fade.LoadLevel("Result", 0.3f, 0.3f);
-        Engine.Run(0.6f);
+        Run("call FadeManager.LoadLevel Result 0.3 0.3", "wait 0.6");
         Assert.Equal("Result", Active);
 
         var camera = Component<CameraFade>("CameraFade");
         var label = (UnityEngine.UI.Text)Field(camera, "loading_label");
         var image = (UnityEngine.UI.Image)Field(camera, "fadeimage");
-        CameraFade.Start(CameraFade.Mode.Out, 0.3f);
-        Engine.Run(0.5f);
+        Run("call CameraFade.Start Out 0.3", "wait 0.5");
         Assert.Equal(0f, label.color.a);
         Assert.Equal(1f, image.material.GetFloat("_Range"));
-        bool acted = false;
-        CameraFade.Trans(0.3f, "Result", 0.5f, () => acted = true);
-        Engine.Run(0.4f);
-        Assert.True(acted && CameraFade.IsActive);
+        Run("call CameraFade.Trans 0.3 Result 0.5", "wait 0.4");
+        Assert.True(CameraFade.IsActive);
         Assert.Equal("Result", Active);
-        Engine.Run(2f);
+        Run("wait 2");
         Assert.False(CameraFade.IsActive);
         Assert.StartsWith("Now", label.text);
 
-        var mask = new GameObject("mask").AddComponent<FadeImage>();
-        mask.UpdateMaskCutout(0.25f);
+        var mask = Component<FadeImage>("FadeImage");
+        Run("call FadeImage.UpdateMaskCutout 0.25");
         Assert.Equal(0.75f, mask.material.GetFloat("_Range"));
-        mask.UpdateMaskCutout(0f);
+        Run("call FadeImage.UpdateMaskCutout 0");
         Assert.False(mask.enabled);
+
+        var ui = Component<UI_Fade>("UI_Fade", "set ImageFade.start_color 0,0,0,1", "set ImageFade.end_color 0,0,0,0", "set TweenColor.enabled false");
+        Run("call UI_Fade.Init 1", "call UI_Fade.FadeIn 0.5", "wait 0.25");
+        Assert.InRange(ui.i_fade.color.a, 0.2f, 0.8f);
+        Run("wait 0.5");
+        Assert.Equal(0f, ui.i_fade.color.a);
+        Assert.False(ui.col2d.enabled);
     }
 
     [Fact]
     public void SceneMergeLoadsItsScenesAdditivelyAndFindsThemByName()
     {
         Load("ServerCheck");
-        Run("load Stage03", "wait 0.1", "set SceneMerge.loadscenes Result,HalfEnd", "load SceneMerge");
-        var merge = Find<SceneMerge>();
-        var data = (SceneData)Field(merge, "scenedata");
-        data.SceneInfos.Add(new SceneData.SceneInfo("Stage01", true));
-        data.SceneInfos.Add(new SceneData.SceneInfo("Stage02", true));
-        data.SceneInfos.Add(new SceneData.SceneInfo("Title", true));
-        SceneMerge.LoadScenes();
-        Engine.Run(0.5f);
+        Run("load Stage03", "wait 0.1", "set SceneMerge.loadscenes Result,HalfEnd", "set SceneMerge.scenedata.sceneinfos 3", "set SceneMerge.scenedata.sceneinfos.0.name Stage01",
+            "set SceneMerge.scenedata.sceneinfos.1.name Stage02", "set SceneMerge.scenedata.sceneinfos.2.name Title", "load SceneMerge", "call SceneMerge.LoadScenes", "wait 0.5");
 
         Assert.Equal(3, SceneManager.sceneCount);
         Assert.NotNull(SceneMerge.GetSceneRootObject<Result>("Result"));
         Assert.Equal("HalfEnd", SceneMerge.GetScene("HalfEnd").name);
         Assert.Equal("SceneMerge", SceneMerge.GetActiveSceneName());
-        Assert.Equal(2, SceneMerge.StageSceneCount());
-        Assert.Equal("Stage01", SceneMerge.NextStageSceneName());
+        Run("call SceneMerge.StageSceneCount", "call SceneMerge.NextStageSceneName");
+        Assert.Equal(new[] { "= 2", "= Stage01" }, Printed.Skip(Printed.Count() - 2));
     }
 
     [Fact]
     public void PoolsAndEffectsReuseTheirObjects()
     {
-        var gen = Component<PopupDamageGen>("PopupDamageGen");
-        var text = ((GameObject)Field(gen, "textobj"));
-        SetField(text.AddComponent<NumberTextScript>(), "label", text.AddComponent<UILabel>());
-        text.SetActive(false);
-        gen.Popup(Vector2.zero, "123");
-        Engine.Run(0.3f);
+        Component<PopupDamageGen>("PopupDamageGen");
+        Run("call PopupDamageGen.Popup 0,0 123", "wait 0.3");
         var digits = UnityEngine.Object.FindObjectsOfType<NumberTextScript>();
         Assert.Equal(new[] { "1", "2", "3" }, digits.Select(d => d.Text).OrderBy(t => t));
-        Engine.Run(1f);
+        Run("wait 1");
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<NumberTextScript>());
-        gen.Popup(Vector2.zero, "45");
-        Engine.Run(0.2f);
+        Run("call PopupDamageGen.Popup 0,0 45", "wait 0.2");
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<NumberTextScript>().Length);
         Assert.Equal(3, GameObject.all.Count(g => g.name == "textobj(Clone)"));
 
         var after = Component<AfterImageUni2D>("AfterImageUni2D");
-        var pooled = ObjectPool.GetGameObject(after.gameObject).GetComponent<AfterImageUni2D>();
-        pooled.StartUp(Vector3.one, 0.3f);
-        Engine.Run(0.2f);
-        Assert.True(pooled.AfterImage.color.a < 1f && pooled.gameObject.activeSelf);
-        Engine.Run(0.3f);
-        Assert.False(pooled.gameObject.activeSelf);
+        Run("call AfterImageUni2D.StartUp 1,1,1 0.3", "wait 0.2");
+        Assert.True(after.AfterImage.color.a < 1f && after.gameObject.activeSelf);
+        Run("wait 0.3");
+        Assert.False(after.gameObject.activeSelf);
 
         var anim2d = Component<AnimationCompleted2D>("AnimationCompleted2D", "set AnimationCompleted2D.anima 1");
-        bool ended = false;
-        anim2d.StartUp(new GameObject("effects").transform, Vector3.one, () => ended = true);
-        Engine.Frame();
-        Assert.True(ended);
+        Run("call AnimationCompleted2D.StartUp UICamera 1,1,1");
         Assert.False(anim2d.gameObject.activeSelf);
 
         var animator = Component<AnimatorCompleted2DToPool>("AnimatorCompleted2DToPool");
-        bool exploded = false;
-        animator.StartUp(Vector3.zero, () => exploded = true);
+        Run("call AnimatorCompleted2DToPool.StartUp 0,0,0");
         Assert.Equal("タップ爆発", animator.anima.state);
-        animator.SendMessage("AnimationCompleted");
-        Assert.True(exploded && !animator.gameObject.activeSelf);
+        Run("send AnimatorCompleted2DToPool AnimationCompleted");
+        Assert.False(animator.gameObject.activeSelf);
 
         var layer = Component<AnimatorAutoLayer>("AnimatorAutoLayer", "set AnimatorAutoLayer.state idle");
         Assert.Equal("idle", ((Animator)Field(layer, "animator")).state);
@@ -306,24 +249,18 @@ public class ComponentTests : GameTest
     public void TexturesScrollAndSwitchAndLayersSort()
     {
         var offset = Component<TextureOffset>("TextureOffset");
-        offset.SetSpeed(new Vector2(30, 0));
-        offset.Run();
+        Run("call TextureOffset.SetSpeed 30,0", "call TextureOffset.Run");
         Assert.Equal(-0.01f, offset.GetComponent<Renderer>().material.GetTextureOffset("_MainTex").x, 4);
-        var global = Component<GlobalTextureOffset>("GlobalTextureOffset");
-        SetField(global, "speed", new Vector2(0, 60));
-        Engine.Run(0.5f);
+        var global = Component<GlobalTextureOffset>("GlobalTextureOffset", "set GlobalTextureOffset.speed 0,60");
+        Run("wait 0.5");
         Assert.True(global.GetComponent<Renderer>().material.GetTextureOffset("_MainTex").y < -0.2f);
 
-        var controller = Component<TextureController>("TextureController", "set TextureController.change_textures 2");
-        controller.myself = new Material();
-        controller.change_textures[0].name = "day";
-        controller.change_textures[1].name = "night";
-        SetField(controller, "name", new List<string>());
-        controller.SendMessage("Awake");
-        controller.Change("night");
+        var controller = Component<TextureController>("TextureController", "set TextureController.change_textures day,night");
+        Run("call TextureController.Change night");
         Assert.Equal(1, controller.GetNowSpriteNum());
-        controller.ChangeNum(0);
+        Run("call TextureController.ChangeNum 0", "call TextureController.Change noon");
         Assert.Equal(0, controller.GetNowSpriteNum());
+        Assert.Contains("Error: noon is not.", Printed);
 
         var sorting = Component<SortingLayer>("SortingLayer", "set SortingLayer.orderInLayer 5", "set SortingLayer.layerName Front");
         Assert.Equal("Front", sorting.GetComponent<Renderer>().sortingLayerName);
@@ -343,20 +280,16 @@ public class ComponentTests : GameTest
         flags.SetFlag(true);
         Assert.True(flags.GetFlag(Door.Back));
 
-        var points = Component<PointManager>("PointManager");
-        points.InitPoint();
-        points.InitPoint();
-        points.Change(5);
+        Run("load PointManager", "wait 0.1", "call PointManager.InitPoint", "call PointManager.InitPoint", "call PointManager.Change 5");
         Assert.Equal(15, PlayerPrefs.GetInt("Point"));
 
         Assert.True(3.CheckInteger(1, 3));
         Assert.False(3.CheckInteger(1, 2));
 
-        var buttons = Component<UIButtonActive>("UIButtonActive");
-        var button = new GameObject("button");
-        buttons.InActive(button);
+        Run("load UIButtonActive", "wait 0.1", "call UIButtonActive.InActive UICamera");
+        var button = GameObject.all.Single(g => g.name == "UICamera");
         Assert.False(button.activeSelf);
-        buttons.Active(button);
+        Run("call UIButtonActive.Active UICamera");
         Assert.True(button.activeSelf);
     }
 

@@ -26,11 +26,13 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         foreach (var go in GameObject.all.Where(g => g.transform.parent == null && g.name != "ServerExamination").ToList()) go.DestroyNow();
-        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        foreach (var setting in new[] { "GAME_SERVER", "GAME_AD_FAIL", "GAME_DPI", "GAME_LANGUAGE" }) Environment.SetEnvironmentVariable(setting, null);
         PlayerPrefs.DeleteAll();
         Host.sets.Clear();
         AdInterstitial.IsExclusion = false;
         foreach (var f in typeof(AdDataUtility).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => f.FieldType.Namespace == "AdData")) f.SetValue(null, null);
+        typeof(Act.Extensions.ActDataUtility).GetField("assetdata", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        Input.target = null;
         Console.SetOut(TextWriter.Synchronized(output));
     }
 
@@ -71,29 +73,6 @@ public abstract class GameTest : IDisposable
     protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
     protected static string Active { get { return SceneManager.GetActiveScene().name; } }
-
-    /// <summary>The pointer presses on the object at from, moves to to over some frames, and releases.</summary>
-    protected static void Drag(GameObject target, Vector3 from, Vector3 to, int frames = 5)
-    {
-        Input.target = target;
-        Input.mousePosition = from;
-        Input.Press(true);
-        Engine.Frame();
-        for (int i = 1; i <= frames; i++)
-        {
-            Input.mousePosition = Vector3.Lerp(from, to, (float)i / frames);
-            Engine.Frame();
-        }
-        Input.Press(false);
-        Engine.Frame();
-    }
-
-    /// <summary>A main camera in the scene, as the scene files hold one.</summary>
-    protected static Camera MainCamera()
-    {
-        var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        return camera.AddComponent<Camera>();
-    }
 
     /// <summary>What the run printed so far.</summary>
     protected IEnumerable<string> Printed { get { return output.ToString().TrimEnd('\n').Split('\n').Select(l => l.TrimEnd('\r')); } }
