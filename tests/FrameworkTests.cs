@@ -13,11 +13,6 @@ public class FrameworkTests : GameTest
         Run("set UI_Menu.nums 16", "set UI_Joint.nums 16", "load " + scene, "wait 3");
     }
 
-    static TextParameter Line(SelectCharacter who, string text, params TextTag[] tags)
-    {
-        return new TextParameter { character = who, situation = SelectSituation.Single_Left, text_color = Color.red, text = text, tags = tags.ToList() };
-    }
-
     [Fact]
     public void MoveButtonsWalkTheRoomAndFirstVisitsStartTheirText()
     {
@@ -65,9 +60,9 @@ public class FrameworkTests : GameTest
     [Fact]
     public void AnItemFillsTheFirstFreeSlotAndATapCycleSelectsOpensAndDrops()
     {
+        Run("set ItemManager.item_setting.data 1", "set ItemManager.item_setting.data.0.sprite_name duck", "set ItemManager.item_setting.data.0.text A rubber duck.");
         Stage("Stage00");
         var game = Find<Manager00>();
-        game.item.item_setting.data.Add(new ItemData { sprite_name = "duck", text = "A rubber duck." });
 
         Run("call Manager00.ItemGet key", "call Manager00.ItemGet duck", "call BtnManager.BtnItemSelect item1");
         Assert.Equal("duck", game.item.box_state[1]);
@@ -86,19 +81,14 @@ public class FrameworkTests : GameTest
     [Fact]
     public void DialogueScrollsWithTagsSkipsAdvancesAndEndsWithTheCloseButton()
     {
+        var line = "set Manager00.stage_text.0.parameters.";
+        Run("set UI_Character.setting 1", "set UI_Character.setting.0.name ぼく", "set UI_Character.setting.0.tag Boku",
+            "set Manager00.stage_text 1", "set Manager00.stage_text.0.event_name talk", "set Manager00.stage_text.0.parameters 3",
+            line + "0.character Boku", line + "0.text_color 1,0,0,1", line + "0.text a red apple", line + "0.tags 2",
+            line + "0.tags.0.target red", line + "0.tags.0.tag_code [ff0000]", line + "0.tags.1.target apple", line + "0.tags.1.tag_code [w0.5]",
+            line + "1.character Boku", line + "1.text bye", line + "2.character None");
         Stage("Stage00");
         var game = Find<Manager00>();
-        game.ui.chara.setting.Add(new UI_Character.Character { name = "ぼく", tag = SelectCharacter.Boku });
-        game.stage_text.Add(new TextEvent
-        {
-            event_name = "talk",
-            parameters = new List<TextParameter>
-            {
-                Line(SelectCharacter.Boku, "a red apple", new TextTag { target = "red", tag_code = "[ff0000]" }, new TextTag { target = "apple", tag_code = "[w0.5]" }),
-                Line(SelectCharacter.Boku, "bye"),
-                Line(SelectCharacter.None, ""),
-            }
-        });
 
         Run("call Manager00.TextShow talk 0", "wait 0.2");
         var label = game.ui.text.text_labels;

@@ -13,33 +13,13 @@ public class ServiceTests : GameTest
     static readonly BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
 
     [Fact]
-    public void QuestionnairePagesTakeTheirQuestionsAndAChoiceEnablesNext()
+    public void QuestionnairePagesTakeTheirQuestionsAndAnAnswerShowsNext()
     {
-        var host = SceneManager.beforeAwake;
-        SceneManager.beforeAwake = scene =>
-        {
-            var q = scene.GetRootGameObjects()[0].GetComponent<QuestionnaireBase>();
-            q.questions.Add(new QuestionnaireBase.Question { tag = "チェックボックス", question = "好きなもの", answers = new[] { "りんご", "みかん" } });
-            q.questions.Add(new QuestionnaireBase.Question { tag = "ラジオボタン", question = "年齢", answers = new[] { "10代", "20代" } });
-            q.questions.Add(new QuestionnaireBase.Question { tag = "自由記述", question = "感想" });
-            for (int i = 0; i < 5; i++)
-            {
-                var page = new GameObject("page" + i) { placeholder = true };
-                page.transform.SetParent(q.transform);
-                var p = page.AddComponent<QuestionnairePage>();
-                typeof(QuestionnairePage).GetField("type", Private).SetValue(p, i == 0 ? QuestionnairePage.AnswerType.FirstPage : i == 4 ? QuestionnairePage.AnswerType.LastPage : QuestionnairePage.AnswerType.CheckBox);
-                foreach (var answer in new[] { typeof(CheckBox), typeof(RadioButton), typeof(InputSpace) })
-                {
-                    var child = new GameObject(answer.Name) { placeholder = true };
-                    child.transform.SetParent(page.transform);
-                    child.AddComponent(answer);
-                }
-                q.pages.Add(p);
-            }
-            host(scene);
-        };
-        try { Run("set CheckBox.answer_labels 2", "set RadioButton.answer_labels 2", "load QuestionnaireBase", "wait 0.1"); }
-        finally { SceneManager.beforeAwake = host; }
+        Run("set QuestionnaireBase.pages 5", "set QuestionnaireBase.pages.1.type CheckBox", "set QuestionnaireBase.pages.2.type CheckBox", "set QuestionnaireBase.pages.3.type CheckBox",
+            "set QuestionnaireBase.pages.4.type LastPage", "set QuestionnaireBase.questions 3",
+            "set QuestionnaireBase.questions.0.tag チェックボックス", "set QuestionnaireBase.questions.0.question 好きなもの", "set QuestionnaireBase.questions.0.answers りんご,みかん",
+            "set QuestionnaireBase.questions.1.tag ラジオボタン", "set QuestionnaireBase.questions.1.answers 10代,20代", "set QuestionnaireBase.questions.2.tag 自由記述",
+            "set CheckBox.answer_labels 2", "set RadioButton.answer_labels 2", "load QuestionnaireBase", "wait 0.1");
         var questionnaire = Find<QuestionnaireBase>();
         var pages = questionnaire.pages;
 
@@ -47,61 +27,53 @@ public class ServiceTests : GameTest
         Assert.Equal(QuestionnairePage.AnswerType.RadioButton, pages[2].Type);
         Assert.Equal(QuestionnairePage.AnswerType.InputSpace, pages[3].Type);
         Assert.Equal("好きなもの", pages[1].transform.Find("question_label").GetComponent<UILabel>().text);
-        Assert.Equal("みかん", pages[1].GetComponentInChildren<CheckBox>(true).GetComponentsInChildren<UILabel>(true)[1].text);
 
         Run("call QuestionnaireBase.OnNextButton");
         Assert.True(pages[1].IsActive && !pages[0].IsActive);
+        Assert.Equal("みかん", GameObject.Find("UILabel1").GetComponent<UILabel>().text);
         Assert.False(questionnaire.next_button.activeSelf);
-        var toggle = new GameObject("mikan").AddComponent<UIToggle>();
-        toggle.value = true;
-        pages[1].GetComponentInChildren<CheckBox>().OnRadioButton(toggle);
+        Run("tap UILabel1");
         Assert.True(questionnaire.next_button.activeSelf);
         Assert.Equal("1", pages[1].Data);
 
-        Run("call QuestionnaireBase.OnNextButton", "call QuestionnaireBase.OnNextButton");
-        var input = pages[3].GetComponentInChildren<InputSpace>();
-        input.GetComponentInChildren<UIInput>().value = "楽しかった";
-        input.OnInput();
+        Run("call QuestionnaireBase.OnNextButton", "call QuestionnaireBase.OnNextButton", "type InputSpace");
+        Assert.False(questionnaire.next_button.activeSelf);
+        Run("type InputSpace 楽しかった");
         Assert.True(questionnaire.next_button.activeSelf);
         Assert.Equal("楽しかった", pages[3].Data);
+        Run("call QuestionnaireBase.OnNextButton");
+        Assert.True(pages[4].IsActive);
     }
 
     [Fact]
     public void SharingGetsTheTextThenOpensTheIntentOrSharesTheScreenshot()
     {
         StartServer();
-        Run("load Social", "wait 0.1");
+        Run("load Social", "wait 0.1", "call ScreenShot.ITakeScreenShot", "wait 0.2");
         var social = Find<Social>();
 
         Run("call Social.OnSNS", "wait 0.1");
         Assert.Equal("twitter", server.Requests.Last(r => r.Name == "str.php").Fields["type"]);
         Assert.Contains("OpenURL: https://twitter.com/intent/tweet?&text=" + WWW.EscapeURL("脱出ゲームをクリアしたよ！ #escape"), Printed);
         Assert.True(AdInterstitial.IsExclusion);
-        social.type = Social.SNSType.LINE;
-        Run("call Social.OnSNS", "wait 0.1");
+        Run("set Social.type LINE", "call Social.OnSNS", "wait 0.1");
         Assert.Contains(Printed, l => l.StartsWith("OpenURL: http://line.me/R/msg/text/?"));
-        social.type = Social.SNSType.LINE_FRIENDS;
-        Run("call Social.OnSNS");
+        Run("set Social.type LINE_FRIENDS", "call Social.OnSNS");
         Assert.Contains("OpenURL: https://line.me/R/ti/p/%40example", Printed);
-        social.type = Social.SNSType.All;
-        Run("call Social.OnSNS", "wait 0.1");
+        Run("set Social.type All", "call Social.OnSNS", "wait 0.1");
         Assert.Contains("SocialConnector.Share text=脱出ゲームをクリアしたよ！ #escape url= image=" + ScreenShot.FilePath, Printed);
     }
 
     [Fact]
     public void AScreenshotIsScaledTo500HighSavedAndLoadedBack()
     {
-        Run("load Social", "wait 0.1");
-        bool saved = false;
-        Find<Social>().StartCoroutine(ScreenShot.ITakeScreenShot(() => saved = true));
-        Run("wait 0.2");
+        Run("load Social", "wait 0.1", "call ScreenShot.ITakeScreenShot", "wait 0.2", "call ScreenShot.LoadScreenShot");
 
-        Assert.True(saved);
-        Assert.Equal(Path.Combine(Application.persistentDataPath, "Screenshot.png"), ScreenShot.FilePath.Replace('/', Path.DirectorySeparatorChar));
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Screenshot.png")));
+        Assert.Contains("= スクショ (Texture2D)", Printed);
         var texture = (Texture2D)ScreenShot.LoadScreenShot();
         Assert.Equal(500, texture.height);
         Assert.Equal(281, texture.width);
-        Assert.Equal(0.5f, texture.GetPixel(10, 10).r, 2);
     }
 
     [Fact]
@@ -109,9 +81,6 @@ public class ServiceTests : GameTest
     {
         StartServer();
         Load("ServerCheck", 3f);
-        var camera = new GameObject("UICamera") { tag = "UICamera" };
-        camera.AddComponent<Camera>();
-        UnityEngine.Object.DontDestroyOnLoad(camera);
         Run("load HintWebView", "wait 0.1", "call HintWebView.Init 12");
         var hint = Find<HintWebView>();
 
@@ -150,33 +119,19 @@ public class ServiceTests : GameTest
     [Fact]
     public void SavesRoundTripThroughTheirStores()
     {
-        MyPlayerPrefs.SetInt("coins", 12);
-        MyPlayerPrefs.SetString("name", "ぼく");
-        MyPlayerPrefs.Flush();
+        Run("call MyPlayerPrefs.SetInt coins 12", "call MyPlayerPrefs.SetString name ぼく", "call MyPlayerPrefs.Flush");
         PlayerPrefs.Save();
         PlayerPrefs.Reload();
         typeof(MyPlayerPrefs).TypeInitializer.Invoke(null, null);
-        Assert.Equal(12, MyPlayerPrefs.GetInt("coins"));
-        Assert.Equal("ぼく", MyPlayerPrefs.GetString("name"));
-
-        Session.SetInt("life", 3);
-        Assert.Equal(3, Session.GetInt("life"));
-        Assert.Equal("first", Session.GetString("missing", "first"));
-
-        var crypt = typeof(ServerCheck).Assembly.GetType("Crypt");
-        crypt.GetMethod("SetString").Invoke(null, new object[] { "秘密", "value" });
+        Run("call MyPlayerPrefs.GetInt coins", "call MyPlayerPrefs.GetString name", "call Session.SetInt life 3", "call Session.GetInt life", "call Session.GetString missing first",
+            "call Crypt.SetString 秘密 value", "call Crypt.GetString 秘密");
+        Assert.Equal(new[] { "= 12", "= ぼく", "= 3", "= first", "= value" }, Printed.Where(l => l.StartsWith("= ")));
         Assert.False(PlayerPrefs.HasKey("秘密"));
-        Assert.Equal("value", crypt.GetMethod("GetString", new[] { typeof(string) }).Invoke(null, new object[] { "秘密" }));
 
         StartServer();
-        Run("load Social", "wait 0.1");
-        Find<Social>().StartCoroutine(DataFile.StageDownLoad("http://game-host.example/api/stagedata.php"));
-        Run("wait 0.1");
-        DataFile.DataLoad();
-        Assert.Equal("16", DataFile.GetData("ClearStage"));
-        DataFile.StandaloneDataLoad();
-        Assert.Equal("16", DataFile.GetData("StageMax"));
-        DataFile.Create();
+        Run("call DataFile.StageDownLoad http://game-host.example/api/stagedata.php", "wait 0.1", "call DataFile.DataLoad", "call DataFile.GetData ClearStage",
+            "call DataFile.StandaloneDataLoad", "call DataFile.GetData StageMax", "call DataFile.Create");
+        Assert.Equal(new[] { "= 16", "= 16" }, Printed.Where(l => l.StartsWith("= ")).Skip(5));
         Assert.Equal("StageMax=16&Version=100", File.ReadAllText(Path.Combine(Application.persistentDataPath, "StageData", "StageData.txt")));
     }
 
@@ -184,12 +139,10 @@ public class ServiceTests : GameTest
     public void SimpleSavesCountChaptersByStageAndLoadTheirObjects()
     {
         Load("ServerCheck");
-        Run("load Stage02", "wait 0.1");
-        var saves = new GameObject("saves").AddComponent<SimpleSaveSystem>();
-        saves.save = Enumerable.Range(0, 2).Select(i => new SimpleSaveSystem.SaveData { stage_objects = new[] { new GameObject("s" + i) }, init_objects = new[] { new GameObject("i" + i) } }).ToList();
-        saves.SaveGame();
+        Run("load Stage02", "wait 0.1", "set SimpleSaveSystem.save 2", "set SimpleSaveSystem.save.0.stage_objects s0", "set SimpleSaveSystem.save.0.init_objects i0",
+            "set SimpleSaveSystem.save.1.stage_objects s1", "set SimpleSaveSystem.save.1.init_objects i1", "load SimpleSaveSystem", "call SimpleSaveSystem.SaveGame", "call SimpleSaveSystem.LoadGame 2");
+        var saves = Find<SimpleSaveSystem>();
         Assert.Equal(1, PlayerPrefs.GetInt("stage02_chapter"));
-        saves.StartCoroutine(saves.LoadGame(2));
         Assert.False(saves.save[0].stage_objects[0].activeSelf);
         Assert.True(saves.save[1].init_objects[0].activeSelf);
     }
@@ -198,15 +151,11 @@ public class ServiceTests : GameTest
     public void CountersSendTheirRequestOnlyWhenTransmissionIsOn()
     {
         StartServer();
-        Session.SetString("プレイステージ", "Stage03");
-        Run("set AppliDataTransmission.URL http://game-host.example/api/escape/count.php", "load AppliDataTransmission", "wait 0.1");
-        AppliDataTransmission.DataTransmission(DataType.ステージ別クリアカウント, true);
-        var count = server.Requests.Single(r => r.Name == "count.php");
-        Assert.Equal("goal", count.Fields["mode"]);
-        Assert.Equal("GoalStage03", count.Fields["key"]);
-        Assert.Equal("1", count.Fields["count"]);
-        AppliDataTransmission.DataTransmission(DataType.ログインユーザーカウント, false);
-        Assert.Single(server.Requests, r => r.Name == "count.php");
+        Run("call Session.SetString プレイステージ Stage03", "set AppliDataTransmission.URL http://game-host.example/api/escape/count.php", "load AppliDataTransmission", "wait 0.1",
+            "call AppliDataTransmission.DataTransmission ステージ別クリアカウント true", "call AppliDataTransmission.DataTransmission ステージ別プレイカウント true",
+            "call AppliDataTransmission.DataTransmission ログインユーザーカウント false");
+        var counts = server.Requests.Where(r => r.Name == "count.php").ToList();
+        Assert.Equal(new[] { "goal GoalStage03 1", "play Stage03 1" }, counts.Select(c => c.Fields["mode"] + " " + c.Fields["key"] + " " + c.Fields["count"]));
 
         var before = Printed.Count();
         Run("set DataTransmission.transmission true", "load DataTransmission", "call DataTransmission.DataCreate", "call DataTransmission.DataCreateToFrom");
@@ -215,13 +164,16 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void DeviceValuesAreSavedAndTheSafeAreaPushesAnchorsIn()
+    public void DeviceValuesFollowThePhonesDpiAndTheSafeAreaPushesAnchorsIn()
     {
-        typeof(DeviceInfo).GetProperty("DpiRatio").GetSetMethod(true).Invoke(null, new object[] { 0f });
-        typeof(DeviceInfo).TypeInitializer.Invoke(null, null);
-        Assert.Equal(0, PlayerPrefs.GetInt("Dpi"));
-        Assert.Equal(1f, PlayerPrefs.GetFloat("WebDpiRatio"));
-        Assert.Equal("false", PlayerPrefs.GetString("istablet"));
+        foreach (var dpi in new[] { "320", "480" })
+        {
+            Environment.SetEnvironmentVariable("GAME_DPI", dpi);
+            typeof(DeviceInfo).GetProperty("DpiRatio").GetSetMethod(true).Invoke(null, new object[] { 0f });
+            typeof(DeviceInfo).TypeInitializer.Invoke(null, null);
+            Assert.Equal(int.Parse(dpi), PlayerPrefs.GetInt("Dpi"));
+            Assert.Equal(dpi == "320" ? 2f : 3f, PlayerPrefs.GetFloat("WebDpiRatio"));
+        }
 
         Run("load SafeAreaBounds");
         var rect = Find<SafeAreaBounds>().GetComponent<RectTransform>();

@@ -41,9 +41,10 @@ public class StageTests : GameTest
     [Fact]
     public void Stage00GivesTheDuckAndReadsItsTextGimmick()
     {
-        Stage(0);
+        Stage(0, "set Manager00.stage_text 1", "set Manager00.stage_text.0.event_name test", "set Manager00.stage_text.0.parameters 2", "set Manager00.stage_text.0.parameters.0.character System",
+            "set Manager00.stage_text.0.parameters.0.text quack", "set Manager00.stage_text.0.parameters.0.tags 1", "set Manager00.stage_text.0.parameters.0.tags.0.target quack",
+            "set Manager00.stage_text.0.parameters.0.tags.0.tag_code duckgimmick");
         var game = Find<Manager00>();
-        game.stage_text.Add(new TextEvent { event_name = "test", parameters = { new TextParameter { character = SelectCharacter.System, text = "quack", tags = { new TextTag { target = "quack", tag_code = "duckgimmick" } } }, new TextParameter { text = "" } } });
         Play("GetDummy", "TextShow test 0");
         Assert.Equal("duck", game.item.box_state[0]);
         Assert.Equal("duck", game.up_screen.now_up);
