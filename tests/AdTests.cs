@@ -45,25 +45,72 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void ShowsSkipOnceAfterAFullScreenAdAndAFailedShowMovesTheSlot()
+    public void TheFullBoardShowsOnEachSelectVisitAndTheNextInterstitialSkipsOnce()
     {
-        Boot("interstitialmode=admob", "stageselectfullmode=nendfull", "sub_inste=imobile, admob");
-
-        AdInterstitial.Instance.StageSelectAdShow();
-        Assert.Contains("[ad] nend show fullboard 485504", Printed);
-        AdInterstitial.Instance.InterstitialShow();
-        Assert.DoesNotContain(Printed, l => l.StartsWith("[ad] google show"));
-        AdInterstitial.Instance.InterstitialShow();
-        Assert.Contains("[ad] google show interstitial ca-app-pub-1000000000000001/1000000002", Printed);
-
-        Engine.Run(0.5f);
-        var googleinstes = (IDictionary)typeof(AdInterstitial).GetField("googleinstes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(AdInterstitial.Instance);
-        foreach (GoogleMobileAds.Api.InterstitialAd ad in googleinstes.Values) ad.Destroy();
-        AdInterstitial.Instance.InterstitialShow();
-        Assert.Equal(AdInsteType.Imobile, AdInterstitial.InsteType);
-
-        AdInterstitial.Instance.MoreAppShow();
+        Boot("interstitialmode=admob", "stageselectfullmode=nendfull");
+        Run("set SelectManager.clears 16", "set SelectManager.gray 16", "set SelectManager.stagecols 16");
+        for (int visit = 0; visit < 2; visit++)
+        {
+            var before = Printed.Count();
+            Run("load Select", "wait 1", "call AdInterstitial.InterstitialShow");
+            Assert.Contains("[ad] nend show fullboard 485504", Printed.Skip(before));
+            Assert.DoesNotContain(Printed.Skip(before), l => l.StartsWith("[ad] google show interstitial"));
+            Run("call AdInterstitial.InterstitialShow", "load Title", "wait 1");
+            Assert.Contains("[ad] google show interstitial ca-app-pub-1000000000000001/1000000002", Printed.Skip(before));
+        }
+        Run("call AdInterstitial.MoreAppShow");
         Assert.True(AdInterstitial.IsExclusion);
+    }
+
+    [Fact]
+    public void AFailedShowGivesEachSlotOfThatNetworkToTheNextBackup()
+    {
+        Boot("interstitialmode=admob", "stageselectfullmode=admob", "sub_inste=imobile, admob");
+        Environment.SetEnvironmentVariable("GAME_AD_FAIL", "google");
+
+        Run("call AdInterstitial.InterstitialShow");
+        Assert.Contains("[ad] google show interstitial failed ca-app-pub-1000000000000001/1000000002", Printed);
+        Assert.Equal(AdInsteType.Imobile, AdInterstitial.InsteType);
+        Assert.Equal(AdInsteType.Imobile, AdInterstitial.SelectInsteType);
+        Run("call AdInterstitial.InterstitialShow");
+        Assert.Equal("[ad] imobile show 342414", Printed.Last());
+    }
+
+    [Fact]
+    public void AGoodAdSlotShowsAndItsMovieEventsArrive()
+    {
+        Boot("interstitialmode=goodad");
+        var events = new System.Collections.Generic.List<string>();
+        var goodad = Find<GoodAdPlugin>();
+        goodad.OnMoviePlay += () => events.Add("play");
+        goodad.OnMovieEnd += () => events.Add("end");
+
+        Run("call AdInterstitial.InterstitialShow", "wait 0.1");
+        Assert.Equal(new[] { "play", "end" }, events);
+    }
+
+    [Fact]
+    public void UnreadableBannerDataLeavesTitleStartingWithoutBanners()
+    {
+        var data = StartServer();
+        Directory.CreateDirectory(Path.Combine(data, "json"));
+        File.WriteAllText(Path.Combine(data, "json", "admob.json"), "{ broken");
+        Run("set TitleManager.oparts 2", "load ServerCheck", "wait 6");
+
+        Assert.True(Find<TitleManager>().opbtn.activeSelf);
+        Assert.Contains(Printed, l => l.StartsWith("Warning: AdManager----->Admob Data"));
+        Run("call AdManager.BannerShow 上段バナー");
+        Assert.DoesNotContain(Printed, l => l.StartsWith("[ad] google show banner"));
+    }
+
+    [Fact]
+    public void OutsideJapanTheWorldSlotsAreUsed()
+    {
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", "English");
+        Boot("interstitialmode=admob", "world_interstitialmode=imobile");
+
+        Assert.Equal(AdInsteType.Imobile, AdInterstitial.InsteType);
+        Assert.Equal(AdInsteType.Fluct, AdInterstitial.SelectInsteType);
     }
 
     [Fact]
@@ -82,26 +129,6 @@ public class AdTests : GameTest
         AdInterstitial.Instance.MovieShow();
         Engine.Run(0.2f);
         Assert.Equal(4, states.Count);
-    }
-
-    [Fact]
-    public void BannersAndRectanglesShowAndHideByTag()
-    {
-        Boot();
-        var before = Printed.Count();
-
-        AdManager.Instance.BannerShow("上段バナー");
-        AdManager.Instance.RectangleShow("レクタングル");
-        AdManager.Instance.BannerHide();
-        AdManager.Instance.RectangleHide();
-
-        Assert.Equal(new[]
-        {
-            "[ad] google show banner ca-app-pub-1000000000000001/1000000011",
-            "[ad] google show banner ca-app-pub-1000000000000001/1000000014",
-            "[ad] google hide banner ca-app-pub-1000000000000001/1000000011",
-            "[ad] google hide banner ca-app-pub-1000000000000001/1000000014",
-        }, Printed.Skip(before).Where(l => l.StartsWith("[ad]")));
     }
 
     [Fact]

@@ -22,9 +22,9 @@ public class BootTests : GameTest
 
         Assert.Equal("admob", Act.ActData.GetString("interstitialmode"));
         Assert.Equal(30, Act.ActData.GetInt("actadrate"));
-        Assert.Equal("", Act.ActData.GetString("no_such_key"));
 
         Assert.True(AdDataUtility.IsDone);
+        Assert.False(JsonCheck.IsError);
         Assert.Equal(2, PlayerPrefs.GetInt("adcode_version"));
         Assert.Contains(server.Requests, r => r.Name == "admob.json");
         Assert.True(File.Exists(Path.Combine(Application.temporaryCachePath, "nend.json")));

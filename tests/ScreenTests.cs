@@ -1,5 +1,4 @@
 using System.Linq;
-using Act.Extensions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -10,7 +9,7 @@ public class ScreenTests : GameTest
     public void TitleOnFirstStartPlaysTheCaptionsThenTheTitleAndButtons()
     {
         StartServer("actadrate=0");
-        Run("set TitleManager.oparts 2", "load ServerCheck", "wait 6");
+        Run("set TitleManager.oparts 2", "set TitleManager.btns false", "load ServerCheck", "wait 6");
         var title = Find<TitleManager>();
 
         Assert.Equal("それ以降", PlayerPrefs.GetString("最初の起動"));
@@ -33,12 +32,11 @@ public class ScreenTests : GameTest
     }
 
     [Fact]
-    public void TitleShowsTheActPackagePanelWhenTheSettingsSaySoAndCloses()
+    public void TitleShowsTheActPackagePanelAtItsRateAndCloses()
     {
-        StartServer();
-        ActDataUtility.GetAssetData.GetDatas.First(d => d.Key == "actadrate").SetValue("100");
+        StartServer("actadrate=100");
         PlayerPrefs.SetString("初回起動", "起動");
-        Run("load Title", "wait 5");
+        Run("set TitleManager.oparts 2", "load ServerCheck", "wait 6", "load Title", "wait 6");
         var title = Find<TitleManager>();
         var panel = title.actpackage.GetComponent<UniWebView>();
 
@@ -53,9 +51,20 @@ public class ScreenTests : GameTest
     }
 
     [Fact]
+    public void TitleNeverShowsTheActPackageAtRateZero()
+    {
+        StartServer("actadrate=0");
+        PlayerPrefs.SetString("初回起動", "起動");
+        Run("set TitleManager.oparts 2", "load ServerCheck", "wait 6", "load Title", "wait 6");
+
+        Assert.DoesNotContain(server.Requests, r => r.Name == "actpackage.php");
+        Assert.False(Find<TitleManager>().block.activeSelf);
+    }
+
+    [Fact]
     public void OpenningStepsItsCaptionsAndBackgrounds()
     {
-        Run("set Openning.oplabel 10", "set Openning.backobj 8", "load Openning", "wait 5");
+        Run("set Openning.oplabel 10", "set Openning.backobj 8", "set TweenAlpha.enabled false", "load Openning", "wait 5");
         var op = Find<Openning>();
         Assert.True(op.scrtap.activeSelf);
         for (int i = 0; i < 9; i++) Run("call Openning.TapScreen", "wait 2");
@@ -89,7 +98,7 @@ public class ScreenTests : GameTest
     {
         PlayerPrefs.SetString("2等", "get");
         Run("set Collection.collections 5", "set Collection.rememories 5", "set Collection.collectioncols 5", "set Collection.Collectiongets 5",
-            "load Collection", "wait 4");
+            "set TweenAlpha.enabled false", "load Collection", "wait 4");
         var collection = Find<Collection>();
 
         Assert.Equal(Color.white, collection.collections[1].color);
