@@ -163,6 +163,8 @@ public class FrameworkTests : GameTest
         Run("call BtnManager.BtnRetry", "wait 3");
         Assert.Equal("Stage01", Active);
         Assert.NotSame(ui, Find<Manager01>().ui);
+        Assert.Equal(16, Find<Manager01>().ui.joint.nums.Count);
+        Assert.DoesNotContain(Printed, l => l.StartsWith("Exception"));
     }
 
     [Fact]
@@ -177,6 +179,7 @@ public class FrameworkTests : GameTest
 
         Run("call BtnManager.BtnNext", "wait 3");
         Assert.Equal("Stage01", Active);
+        Assert.DoesNotContain(Printed, l => l.StartsWith("Exception"));
     }
 
     [Fact]

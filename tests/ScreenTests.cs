@@ -91,6 +91,8 @@ public class ScreenTests : GameTest
         Assert.Equal(0f, select.fade.i_fade.color.a);
         Run("call SelectManager.OnHomeBtn", "wait 1");
         Assert.Equal("Title", Active);
+        Run("set SelectManager.stagecols Stage01,Stage02,Stage03", "load Select", "wait 1", "call SelectManager.OnStageBtn Stage03", "wait 2");
+        Assert.Equal("Stage03", Active);
     }
 
     [Fact]
