@@ -71,7 +71,6 @@ public class UIPanel : UIRect
 /// <summary>A tap flips it (in a group, turns it on and the group's others off); each change runs onChange.</summary>
 public class UIToggle : MonoBehaviour
 {
-    public static UIToggle current;
     public int group;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public bool value { get; set; }
@@ -83,10 +82,7 @@ public class UIToggle : MonoBehaviour
         if (state && group != 0)
             foreach (var other in FindObjectsOfType<UIToggle>()) if (other != this && other.group == group) other.Set(false);
         value = state;
-        var before = current;
-        current = this;
         EventDelegate.Execute(onChange);
-        current = before;
     }
 }
 
