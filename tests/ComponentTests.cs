@@ -213,6 +213,13 @@ public class ComponentTests : GameTest
     }
 
     [Fact]
+    public void AMissingSceneEndsTheMergeAndTheGameGoesOn()
+    {
+        Run("set SceneMerge.loadscenes Ending,NoSuchRoom,HalfEnd", "load SceneMerge", "call SceneMerge.LoadScenes", "wait 0.5", "call SceneMerge.GetActiveSceneName");
+        Assert.Equal("= SceneMerge", Printed.Last());
+    }
+
+    [Fact]
     public void PoolsAndEffectsReuseTheirObjects()
     {
         Component<PopupDamageGen>("PopupDamageGen");

@@ -17,9 +17,9 @@ public class ServiceTests : GameTest
     {
         Run("set QuestionnaireBase.pages 5", "set QuestionnaireBase.pages.1.type CheckBox", "set QuestionnaireBase.pages.2.type CheckBox", "set QuestionnaireBase.pages.3.type CheckBox",
             "set QuestionnaireBase.pages.4.type LastPage", "set QuestionnaireBase.questions 3",
-            "set QuestionnaireBase.questions.0.tag チェックボックス", "set QuestionnaireBase.questions.0.question 好きなもの", "set QuestionnaireBase.questions.0.answers りんご,みかん",
-            "set QuestionnaireBase.questions.1.tag ラジオボタン", "set QuestionnaireBase.questions.1.answers 10代,20代", "set QuestionnaireBase.questions.2.tag 自由記述",
-            "set CheckBox.answer_labels 2", "set RadioButton.answer_labels 2", "load QuestionnaireBase", "wait 0.1");
+            "set QuestionnaireBase.questions.0.tag チェックボックス", "set QuestionnaireBase.questions.0.question 好きなもの", "set QuestionnaireBase.questions.0.answers りんご,みかん,ぶどう",
+            "set QuestionnaireBase.questions.1.tag ラジオボタン", "set QuestionnaireBase.questions.1.answers 10代,20代,30代", "set QuestionnaireBase.questions.2.tag 自由記述",
+            "set CheckBox.answer_labels 3", "set RadioButton.answer_labels 3", "load QuestionnaireBase", "wait 0.1");
         var questionnaire = Find<QuestionnaireBase>();
         var pages = questionnaire.pages;
 
@@ -32,11 +32,16 @@ public class ServiceTests : GameTest
         Assert.True(pages[1].IsActive && !pages[0].IsActive);
         Assert.Equal("みかん", GameObject.Find("UILabel1").GetComponent<UILabel>().text);
         Assert.False(questionnaire.next_button.activeSelf);
-        Run("tap UILabel1");
+        Run("tap UILabel0");
         Assert.True(questionnaire.next_button.activeSelf);
-        Assert.Equal("1", pages[1].Data);
+        Run("tap UILabel2");
+        Assert.Equal("1,0,1", pages[1].Data);
 
-        Run("call QuestionnaireBase.OnNextButton", "call QuestionnaireBase.OnNextButton", "type InputSpace");
+        // A radio choice turns the one picked before it off
+        Run("call QuestionnaireBase.OnNextButton", "wait 0.1", "tap UILabel1", "tap UILabel2");
+        Assert.Equal("0,0,1", pages[2].Data);
+
+        Run("call QuestionnaireBase.OnNextButton", "type InputSpace");
         Assert.False(questionnaire.next_button.activeSelf);
         Run("type InputSpace 楽しかった");
         Assert.True(questionnaire.next_button.activeSelf);

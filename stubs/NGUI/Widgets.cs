@@ -75,6 +75,7 @@ public class UIToggle : MonoBehaviour
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public bool value { get; set; }
 
+    void Start() { EventDelegate.Execute(onChange); }
     void OnClick() { Set(group == 0 ? !value : true); }
     void Set(bool state)
     {

@@ -222,7 +222,8 @@ namespace UnityEngine
             while (!done)
             {
                 if (!owner || !owner.gameObject.activeInHierarchy) { done = true; return; }
-                if (!Ready()) return;
+                try { if (!Ready()) return; }
+                catch (Exception e) { Debug.LogException(e); done = true; return; }
                 waiting = null;
                 var top = stack.Peek();
                 bool moved;
