@@ -222,12 +222,14 @@ namespace UnityEngine
             while (!done)
             {
                 if (!owner || !owner.gameObject.activeInHierarchy) { done = true; return; }
-                try { if (!Ready()) return; }
-                catch (Exception e) { Debug.LogException(e); done = true; return; }
-                waiting = null;
                 var top = stack.Peek();
                 bool moved;
-                try { moved = top.MoveNext(); }
+                try
+                {
+                    if (!Ready()) return;
+                    waiting = null;
+                    moved = top.MoveNext();
+                }
                 catch (Exception e) { Debug.LogException(e); done = true; return; }
                 if (done) return;
                 if (!moved)
