@@ -802,7 +802,7 @@ public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
     /// </summary>
     private void NendInsteDestroy()
     {
-        Destroy(nendinste.gameObject);
+        if (nendinste != null) Destroy(nendinste.gameObject);
         nendinste = null;
     }
 
@@ -1073,9 +1073,8 @@ public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
     private void NendInsteMovieFailed(NendAdVideo instance, int errorcode)
     {
         // Codes 204, 400, 500 to 599, 600, 602 and 603 release the video, drop nmovie from the
-        // backups and move the slot that uses it to the first working backup. 601 and any other
-        // code are only logged. InsteType is checked first; SelectInsteType is replaced only when
-        // InsteType is not NendInsteMovie.
+        // backups and move each slot that uses it to the first working backup. 601 and any other
+        // code are only logged.
         bool re_Init = false;
         string errormsg = string.Empty;
         if (errorcode == 204)
@@ -1116,7 +1115,9 @@ public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
 
         if (re_Init)
         {
+            OnInsteDestroy -= nendinstemovie.Release;
             nendinstemovie.Release();
+            nendinstemovie = null;
             InitInsteDelete("nmovie");
             LogWarning("AdInitException ASP Name: nmovie");
 
@@ -1124,7 +1125,7 @@ public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
             {
                 InsteType = SubInsteInit();
             }
-            else if (SelectInsteType == AdInsteType.NendInsteMovie)
+            if (SelectInsteType == AdInsteType.NendInsteMovie)
             {
                 SelectInsteType = SubInsteInit();
             }
@@ -1187,6 +1188,7 @@ public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
             }
             catch (Exception)
             {
+                ImobileInsteDestroy(imobile_inste);
                 InitInsteDelete("imobile");
                 throw new AdInitException("imobile");
             }
@@ -2308,6 +2310,10 @@ public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
     #region unity ads
     private void UnityAdsInit()
     {
+        // A repeated Init (ads off) drops the earlier subscriptions first, so each handler runs
+        // once.
+        OnInsteDestroy -= UnityAdsEventRelease;
+        UnityAdsEventRelease();
         OnInsteDestroy += UnityAdsEventRelease;
         UnityAdsUtility.OnFailed += UnityAdsEventFailed;
         UnityAdsUtility.OnSkipped += UnityAdsEventSkipped;
@@ -2443,8 +2449,8 @@ public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
         }
         else
         {
-            if (Maio.CanShow(maiodata.SpotID))
-                ShowException("maio", () => { Maio.Show(maiodata.SpotID); });
+            if (Maio.CanShow(spottag))
+                ShowException("maio", () => { Maio.Show(spottag); });
         }
     }
 

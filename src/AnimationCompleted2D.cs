@@ -25,6 +25,10 @@ public class AnimationCompleted2D : BaseObject
 		{
 			this.AnimaEnd = animaend;
 		}
+		else
+		{
+			this.AnimaEnd = null;
+		}
 		for(int a = 0; a < anima.Length; a++)
 		{
 			anima[a].StopAndResetFrame();

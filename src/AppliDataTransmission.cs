@@ -132,7 +132,7 @@ public class AppliDataTransmission : Singleton<AppliDataTransmission>
         using (WWW www = new WWW(data_url))
         {
             yield return www;
-            if (www.isDone)
+            if (string.IsNullOrEmpty(www.error))
             {
                 Debug.Log("成功 : " + www.text);
             }

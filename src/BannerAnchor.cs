@@ -35,12 +35,12 @@ public class BannerAnchor : MonoBehaviour
 	}
 
     /// <summary>
-    /// Stops early if a camera the chosen mode needs is unassigned. Only y changes. TopCenter
-    /// measures the offset down from the top of the screen.
+    /// Stops early if a camera the chosen mode needs is unassigned: main_camera always, ui_camera
+    /// too for NGUI. Only y changes. TopCenter measures the offset down from the top of the screen.
     /// </summary>
     private void UpdatePosition()
     {
-		if(point == Point.TopCenter)
+		if(type != Type.NGUI)
 		{
 			if(main_camera == null)
 			{

@@ -14,7 +14,9 @@ public class DeviceInfo
     {
         // If anything in this static constructor throws, every later access to DeviceInfo throws
         // TypeInitializationException.
+#if UNITY_ANDROID && !UNITY_EDITOR
         androidJavaObject = new AndroidJavaObject(JP_PACKAGE_NAME);
+#endif
         GetAndroidAPILevel = 0;
         GetiPhoneType = "iPhone4S";
         GetSystemInfo();

@@ -58,9 +58,9 @@ public class Gimmic_Keyboard : MonoBehaviour
         if (faild != null)
         {
             faild.Invoke();
-            // init_text is overwritten right after, so the label ends up empty.
-            input_label.text = init_text;
+            // The label goes back to init_text.
             input_label.text = string.Empty;
+            input_label.text = init_text;
             input_text = string.Empty;
             input.value = string.Empty;
         }

@@ -84,16 +84,18 @@ public class HintWebView : MonoBehaviour
             Debug.Log(url);
             try
             {
-                isinit = true;
                 // Leaves 100 pixels uncovered above the page.
                 webviewobj.SetMargins(0, 100, 0, 0);
+                isinit = true;
             }
             catch (Exception e)
             {
+                Debug.LogWarning(e);
             }
         }
         catch (Exception ex)
         {
+            Debug.LogWarning(ex);
         }
     }
 
@@ -114,11 +116,12 @@ public class HintWebView : MonoBehaviour
                 }
                 catch (Exception e)
                 {
+                    Debug.LogWarning(e);
                 }
             }
             catch (Exception ex)
             {
-                
+                Debug.LogWarning(ex);
             }
         }
     }

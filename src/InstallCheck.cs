@@ -5,7 +5,8 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// Creates its own GameObject on first use of the type, and that object runs the check coroutine.
+/// Creates its own GameObject on first use of the type, kept across scene loads, and that object
+/// runs the check coroutine.
 /// </summary>
 public class InstallCheck : MonoBehaviour
 {
@@ -16,6 +17,7 @@ public class InstallCheck : MonoBehaviour
     static InstallCheck()
     {
         GameObject obj = new GameObject("InstallCheck");
+        DontDestroyOnLoad(obj);
         instance = obj.AddComponent<InstallCheck>();
     }
 

@@ -126,15 +126,15 @@ public static class MyPlayerPrefs
     public static string GetString(string key)
     {
         // Works for any stored type because it goes through ToString. Returns null for a missing
-        // key without adding it.
-        if( playerPrefsHashtable.ContainsKey( key ) ) return playerPrefsHashtable[key].ToString();
+        // key without adding it, and for a key set to null.
+        if( playerPrefsHashtable.ContainsKey( key ) ) return playerPrefsHashtable[key]?.ToString();
 
         return null;
     }
     public static string GetString(string key, string defaultValue)
     {
         if( playerPrefsHashtable.ContainsKey( key ) )
-            return playerPrefsHashtable[key].ToString();
+            return playerPrefsHashtable[key]?.ToString();
 
         // Unlike the one-argument overload, a miss stores the default and marks the table dirty,
         // so the next Flush persists it.
@@ -227,13 +227,14 @@ public static class MyPlayerPrefs
 
 
     /// <summary>
-    /// Removes the key immediately, but KeysInfo is not rewritten here. After a restart the old
-    /// entry still names the key and reloads it with its default value.
+    /// Removes the key immediately and marks the table dirty, so the next Flush rewrites KeysInfo
+    /// without it.
     /// </summary>
     public static void DeleteKey(string key)
     {
         playerPrefsHashtable.Remove(key);
         PlayerPrefs.DeleteKey(key);
+        hashTableChanged = true;
     }
 
     /// <summary>
@@ -260,7 +261,8 @@ public static class MyPlayerPrefs
             foreach( object keys in playerPrefsHashtable.Keys )
             {
                 string add = string.Empty;
-                object value = playerPrefsHashtable[keys];
+                // A null value is saved as an empty string.
+                object value = playerPrefsHashtable[keys] ?? string.Empty;
 
                 // Type checks are exact, so other numeric types such as long or double fall
                 // through to the string branch.

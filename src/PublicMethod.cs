@@ -47,8 +47,8 @@ public class PublicMethod
         float max = addalpha ? 1 : 0;
 
         sprite.gameObject.SetActive(true);
-        // Starts from the opposite end of the fade. The object is deactivated when the fade ends,
-        // even when fading in.
+        // Starts from the opposite end of the fade. The object stays active after a fade-in and
+        // is deactivated when a fade-out ends.
         sprite.SetColor(addalpha ? min : max);
 
         while (diff <= interval)
@@ -65,7 +65,7 @@ public class PublicMethod
             yield return null;
 
         }
-        sprite.gameObject.SetActive(false);
+        sprite.gameObject.SetActive(addalpha);
         yield break;
     }
 
@@ -92,7 +92,7 @@ public class PublicMethod
             yield return null;
 
         }
-        sprite.SetActive(false);
+        sprite.SetActive(addalpha);
         yield break;
     }
 
@@ -160,7 +160,7 @@ public class PublicMethod
         // 引数：参照の機敏と、比較したい値を入れてください
         // 0が一番優先度が高い
         // ※HPとか記録する用の変数用じゃない
-        if (arg_reference_value < arg_comparison_value)
+        if (arg_comparison_value < arg_reference_value)
         {
             return true;
         }
@@ -302,9 +302,9 @@ public class PublicMethod
     public static string ConvertEncoding(string arg_str, Encoding arg_enco)
     {
         //Unity側で使用されている文字,RSSの都合上 indefinedだと正しく変換できない
-        byte[] utfBytes = Encoding.ASCII.GetBytes(arg_str);
+        byte[] utfBytes = Encoding.UTF8.GetBytes(arg_str);
         //Byte配列の変換
-        byte[] sjisBytes = Encoding.Convert(Encoding.ASCII, arg_enco, utfBytes);
+        byte[] sjisBytes = Encoding.Convert(Encoding.UTF8, arg_enco, utfBytes);
         //指定文字コードでの文字列読み込み
         string str = arg_enco.GetString(sjisBytes);
         return str;

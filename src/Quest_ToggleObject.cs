@@ -107,13 +107,13 @@ public class Quest_ToggleObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets every object to its first look; input_num is not cleared here, so the next tap goes on
-    /// from the old state.
+    /// Sets every object back to state 0 and its first look.
     /// </summary>
     public void TenkeyReset()
     {
         for (int i = 0; i < input_objs.Length; i++)
         {
+            input_num[i] = 0;
             if (mode == Mode.Sprite)
             {
                 input_objs[i].GetComponent<SpriteController>().ChangeNum(0);

@@ -18,7 +18,7 @@ public class RepeatButton : MonoBehaviour {
     {
         get
         {
-            bool isActive = true;
+            bool isActive = false;
             if (lock_button != null)
             {
                 isActive = lock_button.activeSelf;

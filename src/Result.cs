@@ -56,14 +56,14 @@ public class Result : MonoBehaviour
 
         yield return new WaitForSeconds(1.2f);
 
-        // The collider on cont is turned off 1.2 seconds after its fade-in starts, and OnHome
-        // turns it back on.
-        cont.GetComponent<Collider2D>().enabled = false;
+        // The collider on cont is turned on 1.2 seconds after its fade-in starts, and OnHome
+        // turns it off again.
+        cont.GetComponent<Collider2D>().enabled = true;
     }
 
     public void OnHome()
     {
-        cont.GetComponent<Collider2D>().enabled = true;
+        cont.GetComponent<Collider2D>().enabled = false;
 
         StartCoroutine(IGoTitle());
     }

@@ -47,9 +47,9 @@ public class SceneMerge : Singleton<SceneMerge>
     {
         int id = -1;
         // Every "Stage" in the name is removed before parsing, so "Stage07" becomes "07" and gives
-        // 7.
+        // 7. A name that is not a number gives -1.
         string strid = GetActiveSceneName().Replace("Stage", string.Empty);
-        int.TryParse(strid, out id);
+        if (!int.TryParse(strid, out id)) id = -1;
         return id;
     }
 
@@ -192,7 +192,8 @@ public class SceneMerge : Singleton<SceneMerge>
     {
         int scenecount = SceneManager.sceneCount;
         // まずシーン内での読み込み予定のあるシーンアンロード
-        for(int i = 0; i < scenecount; i++)
+        // Walks from the last scene, so an unload does not shift the scenes still to be checked.
+        for(int i = scenecount - 1; i >= 0; i--)
         {
             var editscene = SceneManager.GetSceneAt(i);
             loadscenes.ForEach(

@@ -62,6 +62,8 @@ public class SimpleSaveSystem : MonoBehaviour
         // Only single-digit stages match SaveGame keys: 3 gives "stage03_chapter", while 10 would
         // give "stage010_chapter".
         int chapter = PlayerPrefs.GetInt("stage0" + stage_num + "_chapter", 0);
+        // Saves past the last chapter show the last one.
+        chapter = Mathf.Min(chapter, save.Count - 1);
 
         //まずすべてのオブジェオフにする
         for (int i = 0; i < save.Count; i++)

@@ -133,7 +133,7 @@ public class Social:MonoBehaviour
 
 	void ShareInField()
 	{
-		StartCoroutine(IShareText(0));
+		StartCoroutine(IShareText(field));
 	}
 
 	IEnumerator IShareText(int field = 0)

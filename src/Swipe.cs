@@ -37,6 +37,7 @@ public class Swipe : MonoBehaviour
                     switch (touch.phase)
                     {
                         case TouchPhase.Began:
+                            Reset();
                             cont_flg = true;
                             start_pos = (Vector2)touch.position;
                             break;
@@ -45,6 +46,7 @@ public class Swipe : MonoBehaviour
                             direction_pos = touch.position - start_pos;
                             break;
                         case TouchPhase.Ended:
+                            cont_flg = false;
                             end_pos = touch.position;
                             Check();
                             break;
@@ -91,8 +93,7 @@ public class Swipe : MonoBehaviour
     }
 
     /// <summary>
-    /// direction_pos is not cleared when a gesture begins, so a tap with no Moved phase reuses the
-    /// old delta unless this runs.
+    /// Runs when a gesture begins, so a tap with no Moved phase has no delta.
     /// </summary>
     public void Reset()
     {

@@ -37,8 +37,8 @@ public class UI_Hint : MonoBehaviour
     private IEnumerator IInit()
     {
         yield return new WaitForSeconds(1.0f);//スタートのたびエラー文がでるので、1.0秒待機させる
-        // The handler is attached to a static event on every Init, so each call adds another
-        // subscription.
+        // The handler is attached to a static event once, however often Init runs.
+        AdInterstitial.OnMovieEvent -= MovieEvent;
         AdInterstitial.OnMovieEvent += MovieEvent;
         //シーンのテキストを読みこむ
         yield return text_dl.Init(GameEngine.stage_num, new string[] { "hint01", "answer" });

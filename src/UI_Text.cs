@@ -205,9 +205,10 @@ public class UI_Text : MonoBehaviour
             if (!text_completed)
             {
                 // [wかどうか
-                if (scroll_text[i] == '[')
+                if (scroll_text[i] == '[' && scroll_text.IndexOf(']', i) != -1)
                 {
-                    // The whole bracket tag is consumed at once and i jumps to its ']'.
+                    // The whole bracket tag is consumed at once and i jumps to its ']'. A '[' with
+                    // no ']' after it is drawn as a plain character.
                     string text = scroll_text.Remove(0, i);
                     string text2 = text.Substring(0, text.IndexOf("]") + 1);
                     i = i + text2.Length - 1;

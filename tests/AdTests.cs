@@ -24,6 +24,7 @@ public class AdTests : GameTest
         Assert.Equal(AdInsteType.NendFull, AdInterstitial.SelectInsteType);
         Assert.Equal(AdMovieType.Nend, AdInterstitial.MovieType);
         Assert.Contains("[ad] google load interstitial ca-app-pub-1000000000000001/1000000002", Printed);
+        Assert.Contains(Printed, l => l.StartsWith("Nend Movie: ApiKey["));
     }
 
     [Fact]

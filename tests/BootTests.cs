@@ -30,6 +30,8 @@ public class BootTests : GameTest
         Assert.True(File.Exists(Path.Combine(Application.temporaryCachePath, "nend.json")));
         Assert.Equal("3172", AdDataUtility.NendData.Inste.SpotID);
         Assert.True(AdDataUtility.AdmobData.Inste.IsAvailability);
+        Run("load ServerCheck", "wait 3");
+        Assert.DoesNotContain(Printed, l => l.Contains("Coroutine couldn't be started"));
     }
 
     [Fact]

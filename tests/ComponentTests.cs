@@ -68,7 +68,7 @@ public class ComponentTests : GameTest
     {
         var swipe = Component<Swipe>("Swipe", "set Swipe.tag Touch");
         var flicks = Listen(swipe, "swipe_left", "swipe_up");
-        Run("press Swipe", "move 160 660", "release");
+        Run("press Swipe", "move 160 660", "release", "set Swipe.tag Untagged", "press Swipe", "release", "set Swipe.tag Touch", "press Swipe", "release");
         Assert.Equal(new[] { "swipe_left" }, flicks);
 
         var pinch = Component<Pinch>("Pinch");
@@ -90,6 +90,10 @@ public class ComponentTests : GameTest
         Run("wait 1");
         Assert.InRange(held, 4, 5);
         Assert.Equal(held, repeats);
+        repeat = Component<RepeatButton>("RepeatButton", "set RepeatButton.lock_button none");
+        repeat.GetComponent<UIEventTrigger>().onPress.Add(new EventDelegate(() => repeats++));
+        Run("press RepeatButton", "wait 1", "release");
+        Assert.InRange(repeats - held, 4, 5);
 
         var shake = Component<Shake>("Shake", "set Shake.sensitivity 0.5", "set Shake.shake_max 2");
         var shaken = Listen(shake, "shake_event");
@@ -173,6 +177,8 @@ public class ComponentTests : GameTest
         var camera = Component<CameraFade>("CameraFade");
         var label = (UnityEngine.UI.Text)Field(camera, "loading_label");
         var image = (UnityEngine.UI.Image)Field(camera, "fadeimage");
+        Run("call CameraFade.Start In 0.3", "wait 0.5");
+        Assert.True(CameraFade.IsActive);
         Run("call CameraFade.Start Out 0.3", "wait 0.5");
         Assert.Equal(0f, label.color.a);
         Assert.Equal(1f, image.material.GetFloat("_Range"));
@@ -210,6 +216,8 @@ public class ComponentTests : GameTest
         Assert.Equal("SceneMerge", SceneMerge.GetActiveSceneName());
         Run("call SceneMerge.StageSceneCount", "call SceneMerge.NextStageSceneName");
         Assert.Equal(new[] { "= 2", "= Stage01" }, Printed.Skip(Printed.Count() - 2));
+        Run("call SceneMerge.LoadScenes", "wait 0.5");
+        Assert.Equal(new[] { "SceneMerge", "Result", "HalfEnd" }, Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name));
     }
 
     [Fact]
@@ -292,6 +300,15 @@ public class ComponentTests : GameTest
 
         Assert.True(3.CheckInteger(1, 3));
         Assert.False(3.CheckInteger(1, 2));
+
+        Run("call PublicMethod.Comparison 3 1", "load SpriteDrug", "wait 0.1", "call PublicMethod.AlphaLerp SpriteDrug 0.2 true", "wait 0.5");
+        Assert.Equal("= True", Printed.Single(l => l.StartsWith("= ")));
+        Assert.True(Find<SpriteDrug>().gameObject.activeSelf);
+
+        var toggles = Component<Quest_ToggleObject>("Quest_ToggleObject", "set Quest_ToggleObject.input_objs 2", "set Quest_ToggleObject.input_max 3",
+            "set Quest_ToggleObject.answer_text 01", "set SpriteController.sprite a,b,c");
+        Run("call Quest_ToggleObject.ToggleInput 0", "call Quest_ToggleObject.ToggleInput 101", "call Quest_ToggleObject.ToggleInput 1", "call Quest_ToggleObject.ToggleInput 100");
+        Assert.Equal("input_clear", toggles.input_state);
 
         Run("load UIButtonActive", "wait 0.1", "call UIButtonActive.InActive UICamera");
         var button = GameObject.all.Single(g => g.name == "UICamera");

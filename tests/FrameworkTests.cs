@@ -86,7 +86,7 @@ public class FrameworkTests : GameTest
             "set Manager00.stage_text 1", "set Manager00.stage_text.0.event_name talk", "set Manager00.stage_text.0.parameters 3",
             line + "0.character Boku", line + "0.text_color 1,0,0,1", line + "0.text a red apple", line + "0.tags 2",
             line + "0.tags.0.target red", line + "0.tags.0.tag_code [ff0000]", line + "0.tags.1.target apple", line + "0.tags.1.tag_code [w0.5]",
-            line + "1.character Boku", line + "1.text bye", line + "2.character None");
+            line + "1.character Boku", line + "1.text bye [", line + "2.character None");
         Stage("Stage00");
         var game = Find<Manager00>();
 
@@ -99,12 +99,12 @@ public class FrameworkTests : GameTest
         Run("call BtnManager.BtnTap");
         Assert.Equal("a [ff0000]red[-] apple", label.text);
         Run("wait 0.1", "call BtnManager.BtnTap", "wait 1");
-        Assert.Equal("bye", label.text);
+        Assert.Equal("bye [", label.text);
         Assert.True(game.ui.tool.action.btn_close.activeSelf);
 
         Run("call BtnManager.BtnClose", "call Manager00.TextShow nothing", "wait 0.5");
         Assert.True(game.ui.tool.bottom.text_frame.activeSelf);
-        Assert.Equal("bye", label.text);
+        Assert.Equal("bye [", label.text);
     }
 
     [Fact]

@@ -22,10 +22,10 @@ public abstract class GameTest : IDisposable
         Host.RegisterScenes();
     }
 
-    /// <summary>A fresh start: no objects but the one the server check keeps for itself, no saved values, offline.</summary>
+    /// <summary>A fresh start: no objects but the ones the server and install checks keep for themselves, no saved values, offline.</summary>
     protected GameTest()
     {
-        foreach (var go in GameObject.all.Where(g => g.transform.parent == null && g.name != "ServerExamination").ToList()) go.DestroyNow();
+        foreach (var go in GameObject.all.Where(g => g.transform.parent == null && g.name != "ServerExamination" && g.name != "InstallCheck").ToList()) go.DestroyNow();
         foreach (var setting in new[] { "GAME_SERVER", "GAME_AD_FAIL", "GAME_DPI", "GAME_LANGUAGE" }) Environment.SetEnvironmentVariable(setting, null);
         PlayerPrefs.DeleteAll();
         Host.sets.Clear();

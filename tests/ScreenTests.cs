@@ -138,6 +138,7 @@ public class ScreenTests : GameTest
         PlayerPrefs.SetString("全Stクリア", "前回");
         Run("load Result", "wait 10", "call Result.OnLineFriends");
         Assert.Equal("前回", PlayerPrefs.GetString("全Stクリア"));
+        Assert.True(Find<Result>().cont.GetComponent<Collider2D>().enabled);
         Assert.True(AudioController.IsPlaying("ed"));
         Assert.Contains("OpenURL: http://links.example/result", Printed);
         Run("call Result.OnHome", "wait 5");

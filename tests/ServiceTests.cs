@@ -132,6 +132,10 @@ public class ServiceTests : GameTest
             "call Crypt.SetString 秘密 value", "call Crypt.GetString 秘密");
         Assert.Equal(new[] { "= 12", "= ぼく", "= 3", "= first", "= value" }, Printed.Where(l => l.StartsWith("= ")));
         Assert.False(PlayerPrefs.HasKey("秘密"));
+        Run("call MyPlayerPrefs.DeleteKey coins", "call MyPlayerPrefs.Flush");
+        PlayerPrefs.Reload();
+        typeof(MyPlayerPrefs).TypeInitializer.Invoke(null, null);
+        Assert.False(MyPlayerPrefs.HasKey("coins"));
 
         StartServer();
         Run("call DataFile.StageDownLoad http://game-host.example/api/stagedata.php", "wait 0.1", "call DataFile.DataLoad", "call DataFile.GetData ClearStage",
@@ -149,6 +153,8 @@ public class ServiceTests : GameTest
         var saves = Find<SimpleSaveSystem>();
         Assert.Equal(1, PlayerPrefs.GetInt("stage02_chapter"));
         Assert.False(saves.save[0].stage_objects[0].activeSelf);
+        Assert.True(saves.save[1].init_objects[0].activeSelf);
+        Run("call SimpleSaveSystem.SaveGame", "set SimpleSaveSystem.save.1.init_objects.0 false", "call SimpleSaveSystem.LoadGame 2");
         Assert.True(saves.save[1].init_objects[0].activeSelf);
     }
 
@@ -185,5 +191,8 @@ public class ServiceTests : GameTest
         Assert.Equal(40f / 1280f, rect.anchorMin.y, 4);
         Assert.Equal(1200f / 1280f, rect.anchorMax.y, 4);
         Assert.Equal(1f, rect.anchorMax.x);
+
+        Run("set BannerAnchor.main_camera none", "set BannerAnchor.point BottomCenter", "load BannerAnchor", "wait 0.1");
+        Assert.DoesNotContain(Printed, l => l.Contains("NullReferenceException"));
     }
 }

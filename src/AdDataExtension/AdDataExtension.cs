@@ -13,7 +13,7 @@ namespace AdDataExtension
 		private string key;
 
 		[SerializeField]
-		private object value;
+		private string value;
 
 		/// <summary>
 		/// Both accessors are read-only; values come only from serialized data.

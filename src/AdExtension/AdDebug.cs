@@ -9,7 +9,7 @@ namespace AdExtension
     /// </summary>
     public static class AdDebug
     {
-        private static bool isad;
+        private static bool isad = IsEnable();
 
         private static bool IsEnable()
         {
@@ -30,8 +30,8 @@ namespace AdExtension
         }
 
         /// <summary>
-        /// Plain logs and LogFormat print only while isad is true. Warnings, errors and exceptions
-        /// below always print, whatever isad or the build type.
+        /// Plain logs and LogFormat print only while isad is true, that is in debug builds.
+        /// Warnings, errors and exceptions below always print, whatever isad or the build type.
         /// </summary>
         public static void Log(object message, Object context)
         {

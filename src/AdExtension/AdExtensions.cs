@@ -12,15 +12,16 @@ namespace AdExtension
     {
         public static void MethodCall()
         {
-            MethodCall(null);
+            MethodCall(null, 2);
         }
 
-        public static void MethodCall(string value)
+        public static void MethodCall(string value, int frame = 1)
         {
-            // Frame 1 is the method that called this overload. File and line come from debug
-            // symbols, so without them the line is 0 and the name is empty.
+            // Frame 1 is the method that called this overload, frame 2 the caller of the
+            // parameterless one. File and line come from debug symbols, so without them the line
+            // is 0 and the name is empty.
             var st = new StackTrace(true);
-            var sf = st.GetFrame(1);
+            var sf = st.GetFrame(frame);
 
             // 行番号
             var line = sf.GetFileLineNumber();

@@ -308,9 +308,13 @@ namespace MyFader
                 SceneManager.LoadScene(scenename);
             }
 
-            IsActive = false;
+            // A darkening fade keeps the screen covered until a brightening one.
+            if (mode == Mode.Out)
+            {
+                IsActive = false;
 
-            IsBodyActive = false;
+                IsBodyActive = false;
+            }
 
         }
 

@@ -88,7 +88,8 @@ namespace PririVan
         }
         /// <summary>
         /// Same as IPostRequest but sends everything in the query string. Each GetData adds
-        /// whatever its ToString returns, placed directly after the aid parameter without escaping.
+        /// whatever its ToString returns ("&key=value", the value escaped) directly after the aid
+        /// parameter; the hash is escaped too.
         /// </summary>
         public static IEnumerator IGetRequest(string url, params GetData[] getdata)
         {
@@ -96,7 +97,7 @@ namespace PririVan
                 yield break;
             System.Text.StringBuilder adddata = new System.Text.StringBuilder();
             adddata.Append(url);
-            adddata.Append(string.Format("?hash={0}", PlayerPrefs.GetString("クッキー")));
+            adddata.Append(string.Format("?hash={0}", WWW.EscapeURL(PlayerPrefs.GetString("クッキー"))));
             adddata.Append(string.Format("&os={0}", "android"));
             string aid = GetAID();
             if (string.IsNullOrEmpty(aid))
@@ -280,7 +281,7 @@ namespace PririVan
             {
                 yield return www;
 
-                if (www.isDone)
+                if (string.IsNullOrEmpty(www.error))
                 {
                     Debug.Log("成功 : " + www.text);
                 }
@@ -298,7 +299,7 @@ namespace PririVan
             {
                 yield return www;
 
-                if (www.isDone)
+                if (string.IsNullOrEmpty(www.error))
                 {
                     Debug.Log("成功 : " + www.text);
                 }

@@ -35,7 +35,7 @@ namespace PririVan
 
 		public override string ToString()
 		{
-			string ret = PublicMethod.StringBuild("&", this.Key, "=", this.Value);
+			string ret = PublicMethod.StringBuild("&", this.Key, "=", WWW.EscapeURL(this.Value));
 			return ret;
 		}
 

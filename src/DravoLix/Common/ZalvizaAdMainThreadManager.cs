@@ -47,8 +47,9 @@ namespace DravoLix.Common
 
         private void OnDestroy()
         {
-            // Clearing the instance lets Initialize create a new one.
-            s_Instance = null;
+            // Clearing the instance lets Initialize create a new one; a destroyed duplicate
+            // leaves the live one in place.
+            if (s_Instance == this) s_Instance = null;
         }
 
         internal static void Initialize()
