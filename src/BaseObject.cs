@@ -11,8 +11,7 @@ public class BaseObject : MonoBehaviour
     public Vector3 LocalPosition { get { return this.CacheTransform.localPosition; } set { this.CacheTransform.localPosition = value; } }
     public Vector3 ScreenPosition(Camera camera)
     {
-        var sceenPos = camera.WorldToScreenPoint(this.Position);
-        return sceenPos;
+        return camera.WorldToScreenPoint(this.Position);
     }
 
     public Vector3 LocalScale { get { return this.CacheTransform.localScale; } set { this.CacheTransform.localScale = value; } }

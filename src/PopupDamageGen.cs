@@ -59,7 +59,7 @@ public class PopupDamageGen : BaseObject
                 else
                 {
 
-                    obj.SetTransForm(target, pos + Vector3.right * (float)obj.Width * (i));
+                    obj.SetTransForm(target, pos + Vector3.right * obj.Width * (i));
 
 
                 }

@@ -228,7 +228,7 @@ public class PublicMethod
 
     public static GameObject PrefabMake(GameObject arg_prefab)
     {
-        GameObject obj = (GameObject)GameObject.Instantiate(arg_prefab);
+        GameObject obj = GameObject.Instantiate(arg_prefab);
         string cloneString = "(Clone)";
         // Only the first "(Clone)" is stripped, so "Enemy(Clone)" becomes "Enemy".
         int num = obj.name.IndexOf(cloneString);
@@ -291,7 +291,7 @@ public class PublicMethod
         // Reflection on every call. Returns null when the property or attribute is absent, and
         // GetCustomAttribute throws when the property is not found.
         return (MyRangeAttribute)Attribute.GetCustomAttribute
-            (arg_type.GetProperty(arg_variable_name), typeof(MyRangeAttribute)) as MyRangeAttribute;
+            (arg_type.GetProperty(arg_variable_name), typeof(MyRangeAttribute));
     }
 
     /// <summary>
@@ -306,8 +306,7 @@ public class PublicMethod
         //Byte配列の変換
         byte[] sjisBytes = Encoding.Convert(Encoding.UTF8, arg_enco, utfBytes);
         //指定文字コードでの文字列読み込み
-        string str = arg_enco.GetString(sjisBytes);
-        return str;
+        return arg_enco.GetString(sjisBytes);
     }
 
 

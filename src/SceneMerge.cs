@@ -79,8 +79,7 @@ public class SceneMerge : Singleton<SceneMerge>
     {
         // This is a case-sensitive substring match, so any name containing "Stage" is counted, not
         // only names that start with it.
-        int stagecount = scenedata.SceneInfos.Count((stage) => stage.name.Contains("Stage"));
-        return stagecount;
+        return scenedata.SceneInfos.Count((stage) => stage.name.Contains("Stage"));
     }
 
     private string _NextStageSceneName()

@@ -44,7 +44,7 @@ public class ScreenShot
         ss.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         // Scales to 500 px high while keeping the aspect ratio. For example 1920x1080 becomes
         // 888x500.
-        TextureScale.Bilinear(ss, (int)(500f / (float)Screen.height * Screen.width), 500);
+        TextureScale.Bilinear(ss, (int)(500f / Screen.height * Screen.width), 500);
         ss.Apply();
         yield return new WaitForEndOfFrame();
         byte[] bytes = ss.EncodeToPNG();
@@ -71,11 +71,11 @@ public class ScreenShot
 
     public static Texture LoadScreenShot()
     {
-        return _ReadTexture(FilePath, (int)(580f / (float)Screen.height * Screen.width), 580);
+        return _ReadTexture(FilePath, (int)(580f / Screen.height * Screen.width), 580);
     }
     public static Texture LoadScreenShot(string path)
     {
-        return _ReadTexture(path, (int)(580f / (float)Screen.height * Screen.width), 580);
+        return _ReadTexture(path, (int)(580f / Screen.height * Screen.width), 580);
     }
     public static Texture LoadScreenShot(int width, int height)
     {

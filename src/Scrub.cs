@@ -33,8 +33,6 @@ public class Scrub : MonoBehaviour
 
     void ScrubAction()
     {
-        var current_color = 0f;
-        current_color += Time.deltaTime;
         var _sprt_renderer = GetComponent<SpriteRenderer>();
 
         // Within 50 px of the press point on both axes nothing fades; x is tested before y.

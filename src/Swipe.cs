@@ -39,7 +39,7 @@ public class Swipe : MonoBehaviour
                         case TouchPhase.Began:
                             Reset();
                             cont_flg = true;
-                            start_pos = (Vector2)touch.position;
+                            start_pos = touch.position;
                             break;
                         case TouchPhase.Moved:
                             // The last Moved delta is kept and read on release.

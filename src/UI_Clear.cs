@@ -13,8 +13,6 @@ public class UI_Clear : MonoBehaviour
     /// </summary>
     public IEnumerator ClearShow(int stage_num)
     {
-        GameObject clear_tween = btn_clear;
-
         obj.SetActive(true);
 
         //アニメーション終わりまで待機

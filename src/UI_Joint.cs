@@ -18,9 +18,6 @@ public class UI_Joint : MonoBehaviour
     private IEnumerator IInit()
     {
         yield return new WaitForSeconds(1.0f);//スタートのたびエラー文がでるので、1.0秒待機させる
-        int Num10 = (GameEngine.stage_num / 10) % 10;
-        int Num01 = GameEngine.stage_num % 10;
-
         if (GameEngine.stage_num > 0)
         {
             // stage_num is 1-based: stage 3 turns on nums[2]. Zero or negative stages show

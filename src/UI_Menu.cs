@@ -18,10 +18,6 @@ public class UI_Menu : MonoBehaviour
     private IEnumerator IInit()
     {
         yield return new WaitForSeconds(1.0f);//スタートのたびエラー文がでるので、1.0秒待機させる
-        //タイトル数字
-        int Num10 = (GameEngine.stage_num / 10) % 10;
-        int Num01 = GameEngine.stage_num % 10;
-
         if (GameEngine.stage_num > 0)
         {
             // stage_num is 1-based, so stage 2 turns on nums[1]. Zero or negative stages show

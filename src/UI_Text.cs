@@ -84,8 +84,6 @@ public class UI_Text : MonoBehaviour
 	/// <param name="text_num"></param>
     public void TextSkipShow(UILabel label, TextEvent text_event, int text_num)
     {
-        List<string> temp_text = new List<string>();
-
         //ギミック操作
         text_gimmic = string.Empty;
 
@@ -159,7 +157,6 @@ public class UI_Text : MonoBehaviour
                 // "[ff0000]red[-]".
                 string tag_temp = tag_str.Insert(0, param.tags[i].tag_code);//置換
                 tag_temp = tag_temp.Insert(tag_temp.Length, "[-]");//文字最後に[]の挿入
-                string test2 = text_str.Replace(tag_str, tag_temp);
                 rebuild_temp.Add(text_str);
                 rebuild_temp2.Add(text_str.Replace(tag_str, tag_temp));//テキスト内の置き換えたい文字を置き換える
             }

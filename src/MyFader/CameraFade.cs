@@ -65,8 +65,7 @@ namespace MyFader
         {
             get
             {
-                var check = body != null ? body.activeSelf : false;
-                return check;
+                return body != null ? body.activeSelf : false;
             }
             set
             {
