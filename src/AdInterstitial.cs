@@ -307,8 +307,7 @@ public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
         LogWarning("AdInitException ASP Name: " + aspname);
 
         //新たな広告の初期化
-        AdInsteType type = SubInsteInit();
-        return type;
+        return SubInsteInit();
     }
 
 
@@ -2019,10 +2018,10 @@ public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
                     MovieType = AdMovieType.Maio;
                     InitException("maio", MaioInit);
                 }
-                catch (AdInitException exception3)
+                catch (AdInitException ex)
                 {
                     //アセットボンドからデータ取得できなかったASP名
-                    aspname = exception3.Message.Replace("Init Exception", string.Empty).Replace(" ", string.Empty);
+                    aspname = ex.Message.Replace("Init Exception", string.Empty).Replace(" ", string.Empty);
                     LogWarning("AdInitException ASP Name: " + aspname);
                     MovieType = AdMovieType.UnityAds;
                 }
@@ -2038,10 +2037,10 @@ public class AdInterstitial : AdExtension.Singleton<AdInterstitial>
                     MovieType = AdMovieType.Maio;
                     InitException("maio", MaioInit);
                 }
-                catch (AdInitException exception2)
+                catch (AdInitException ex)
                 {
                     //アセットボンドからデータ取得できなかったASP名
-                    aspname = exception2.Message.Replace("Init Exception", string.Empty).Replace(" ", string.Empty);
+                    aspname = ex.Message.Replace("Init Exception", string.Empty).Replace(" ", string.Empty);
                     LogWarning("AdInitException ASP Name: " + aspname);
                     MovieType = AdMovieType.UnityAds;
                 }

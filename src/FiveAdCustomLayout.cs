@@ -14,13 +14,11 @@ public class FiveAdCustomLayout : FiveAdBase
     public int GetWidth()
     {
         // getWidth and getHeight are shared with other layouts; objId picks this ad.
-        var width = java.CallStatic<int>("getWidth", objId);
-        return width;
+        return java.CallStatic<int>("getWidth", objId);
     }
     public int GetHeight()
     {
-        var height = java.CallStatic<int>("getHeight", objId);
-        return height;
+        return java.CallStatic<int>("getHeight", objId);
     }
     public void Remove()
     {

@@ -14,13 +14,11 @@ public class FiveAdInFeed : FiveAdBase
     public int GetWidth()
     {
         // Size is read back from the Java side.
-        var width = java.CallStatic<int>("getWidth", objId);
-        return width;
+        return java.CallStatic<int>("getWidth", objId);
     }
     public int GetHeight()
     {
-        var height = java.CallStatic<int>("getHeight", objId);
-        return height;
+        return java.CallStatic<int>("getHeight", objId);
     }
     public void Remove()
     {

@@ -10,7 +10,6 @@ public class FiveAdInterstitial : FiveAdBase
 
     public bool Show()
     {
-        var ftt = java.CallStatic<bool>("showInterstitial", objId);
-        return ftt;
+        return java.CallStatic<bool>("showInterstitial", objId);
     }
 }

@@ -108,8 +108,7 @@ namespace AdData
 		{
 			get
 			{
-				var str = and;
-				return str;
+				return and;
 			}
 		}
 	}

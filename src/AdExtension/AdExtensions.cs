@@ -60,12 +60,10 @@ namespace AdExtension
         /// </summary>
         public static string ColorToUInt(this Color _this)
         {
-            Color c = _this;
-            var r = Mathf.FloorToInt(c.r * 255);
-            var g = Mathf.FloorToInt(c.g * 255);
-            var b = Mathf.FloorToInt(c.b * 255);
-            string ret = string.Format("#{0:X2}{1:X2}{2:X2}", r, g, b);
-            return ret;
+            var r = Mathf.FloorToInt(_this.r * 255);
+            var g = Mathf.FloorToInt(_this.g * 255);
+            var b = Mathf.FloorToInt(_this.b * 255);
+            return string.Format("#{0:X2}{1:X2}{2:X2}", r, g, b);
         }
 
         /// <summary>

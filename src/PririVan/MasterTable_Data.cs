@@ -35,8 +35,7 @@ namespace PririVan
 
 		public override string ToString()
 		{
-			string ret = PublicMethod.StringBuild("&", this.Key, "=", WWW.EscapeURL(this.Value));
-			return ret;
+			return PublicMethod.StringBuild("&", this.Key, "=", WWW.EscapeURL(this.Value));
 		}
 
 		// Editor上でKeyを設定

@@ -9,8 +9,7 @@ namespace Act.Extensions
         {
             get
             {
-                var data = LoadAsset();
-                return data;
+                return LoadAsset();
             }
         }
 
