@@ -388,9 +388,9 @@ public class AdDataUtility
     static IEnumerator IAdCodeCheck()
     {
         string adcheck_url = "https://game-api.example/"
-                           + "bokuoneasia" + "/json/adcheck.php?"
-                           + "version=" + "100"
-                           + "&os=" + "android";
+                           + Constans.AppBundle + "/json/adcheck.php?"
+                           + "version=" + Constans.バージョン
+                           + "&os=" + Constans.OS;
 
         using (UnityWebRequest request = UnityWebRequest.Get(adcheck_url))
         {
@@ -514,7 +514,7 @@ public class AdDataUtility
             if (!string.IsNullOrEmpty(jsonnames[i]))
             {
                 string url = "https://game-api.example/"
-                             + "bokuoneasia" + "/json/"
+                             + Constans.AppBundle + "/json/"
                              + jsonnames[i]
                              + ".json";
 

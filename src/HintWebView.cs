@@ -77,7 +77,7 @@ public class HintWebView : MonoBehaviour
         {
             // Example for stage 12 with ads on: BaseURL +
             // "hint.php?os=android&stage=12&adenable=adon".
-            var url = PublicMethod.StringBuild(ServerExamination.BaseURL, "hint.php", "?os=", "android", "&stage=",
+            var url = PublicMethod.StringBuild(ServerExamination.BaseURL, "hint.php", "?os=", Constans.OS, "&stage=",
                 id, "&adenable=", AdUtility.IsAd ? "adon" : "adoff");
             __url = url;
             webviewobj.LoadURLWithData(url);
@@ -105,7 +105,7 @@ public class HintWebView : MonoBehaviour
         {
             try
             {
-                var url = PublicMethod.StringBuild(ServerExamination.BaseURL, "hint.php", "?os=", "android", "&stage=",
+                var url = PublicMethod.StringBuild(ServerExamination.BaseURL, "hint.php", "?os=", Constans.OS, "&stage=",
                     id, "&adenable=", AdUtility.IsAd ? "adon" : "adoff");
                 __url = url;
                 webviewobj.LoadURLWithData(url);

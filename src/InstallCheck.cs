@@ -44,7 +44,7 @@ public class InstallCheck : MonoBehaviour
     {
         if (!PlayerPrefs.HasKey("クッキー"))
         {
-            string hash = DateTime.Now.ToString("yyyyMMddHHmmss");
+            string timestamp = DateTime.Now.ToString("yyyyMMddHHmmss");
             byte[] salt = new byte[16];
             using (RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider())
             {
@@ -52,16 +52,16 @@ public class InstallCheck : MonoBehaviour
             }
             // Random.Range with ints excludes the upper bound, so the three numbers fall in
             // 100–200, 300–400 and 500–600. The timestamp and 16 random bytes follow.
-            string str2 = StringBuilder(new object[] { UnityEngine.Random.Range(100, 0xc9), UnityEngine.Random.Range(300, 0x191), UnityEngine.Random.Range(500, 0x259), hash, BitConverter.ToString(salt) });
-            byte[] bytes = Encoding.UTF8.GetBytes(str2);
+            string seed = StringBuilder(UnityEngine.Random.Range(100, 201), UnityEngine.Random.Range(300, 401), UnityEngine.Random.Range(500, 601), timestamp, BitConverter.ToString(salt));
+            byte[] bytes = Encoding.UTF8.GetBytes(seed);
             SHA256 md = SHA256.Create();
-            byte[] buffer2 = md.ComputeHash(bytes);
+            byte[] digest = md.ComputeHash(bytes);
             md.Clear();
             // The SHA-256 digest becomes 64 lowercase hex characters with no dashes. Substring(1,
             // 20) takes 20 of them, starting from the second.
-            string input = BitConverter.ToString(buffer2).ToLower().Replace("-", string.Empty);
-            string str = Crypt.Encrypt(StringBuilder(new object[] { "sm", input.Substring(1, 20) }));
-            PlayerPrefs.SetString("クッキー", str);
+            string input = BitConverter.ToString(digest).ToLower().Replace("-", string.Empty);
+            string cookie = Crypt.Encrypt(StringBuilder("sm", input.Substring(1, 20)));
+            PlayerPrefs.SetString("クッキー", cookie);
         }
         return PlayerPrefs.GetString("クッキー");
     }
@@ -71,7 +71,7 @@ public class InstallCheck : MonoBehaviour
         string url = PublicMethod.StringBuild("https://game-server.example/api/escape/installcheck.php");
         WWWForm form = new WWWForm();
         form.AddField("aid", "YOUR_APP_ID");
-        form.AddField("os", "android");
+        form.AddField("os", Constans.OS);
         form.AddField("unique_id", CookieCreate());
         using (WWW www = new WWW(url, form))
         {
@@ -90,15 +90,15 @@ public class InstallCheck : MonoBehaviour
                     else
                     {
                         RequestWWWFaild();
-                        string str2 = PublicMethod.StringBuild("InstallCheck--->エラーが発生しました。\n", www.error);
-                        Debug.LogWarning(str2);
+                        string message = PublicMethod.StringBuild("InstallCheck--->エラーが発生しました。\n", www.error);
+                        Debug.LogWarning(message);
                     }
                 }
                 else
                 {
                     RequestWWWFaild();
-                    string str = PublicMethod.StringBuild("InstallCheck--->通信がタイムアウトしました\n", www.error);
-                    Debug.LogWarning(str);
+                    string message = PublicMethod.StringBuild("InstallCheck--->通信がタイムアウトしました\n", www.error);
+                    Debug.LogWarning(message);
                 }
             }
             catch (Exception exception)

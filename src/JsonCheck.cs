@@ -29,8 +29,8 @@ public class JsonCheck
     /// <returns></returns>
     public static IEnumerator IRequestWWW()
     {
-        string adcheck_url = StringBuild("https://game-server.example/", "bokuoneasia", "/json/jsoncheck.php?version=",
-            "100", "&os=", "android");
+        string adcheck_url = StringBuild("https://game-server.example/", Constans.AppBundle, "/json/jsoncheck.php?version=",
+            Constans.バージョン, "&os=", Constans.OS);
         // Run as a coroutine. On a network error, an empty body, a non-200 reply or an exception
         // while parsing, jsonreads keeps its previous entries.
         IsError = true;

@@ -30,7 +30,7 @@ public class ServerExamination : MonoBehaviour
 
 		if (string.IsNullOrEmpty (BaseURL)) {
 			//初期値
-			BaseURL = StringBuild ("https://game.example/","bokuoneasia", "/");
+			BaseURL = StringBuild ("https://game.example/",Constans.AppBundle, "/");
 		}
 	}
 
@@ -45,9 +45,9 @@ public class ServerExamination : MonoBehaviour
 	IEnumerator _IRequestWWW ()
 	{
 		string xmlurl = string.Empty;
-		xmlurl = "init_and.php";	//初回接続アカウント登録　（0/init.php）
+		xmlurl = Constans.LoadXML_a_URL;	//初回接続アカウント登録　（0/init.php）
 		// With the default BaseURL this gives ".../bokuoneasia/init_and.php?version=100".
-		string url = StringBuild (BaseURL, xmlurl, "?version=", "100");
+		string url = StringBuild (BaseURL, xmlurl, "?version=", Constans.バージョン);
 		using (WWW www = new WWW (url)) {
 			//コルーチンを渡しています。
 			//5秒でタイムアウトしたい場合は"5f"と記述。
@@ -122,7 +122,7 @@ public class ServerExamination : MonoBehaviour
 	{
 		IsDone = false;
 		//通信失敗時のURLに切り替える
-		BaseURL = StringBuild ("https://backup.example/", "bokuoneasia", "/");
+		BaseURL = StringBuild ("https://backup.example/", Constans.AppBundle, "/");
 	}
 
 	static string StringBuild (params object[] objects)

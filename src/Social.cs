@@ -88,13 +88,13 @@ public class Social:MonoBehaviour
 	{
 		// The share text lives under BaseURL. If the start-up check switched to the backup server,
 		// this request goes there too.
-		string downloadUrl = PublicMethod.StringBuild(ServerExamination.BaseURL,"share/str.php");
+		string downloadUrl = PublicMethod.StringBuild(ServerExamination.BaseURL,Constans.ShareURL);
 		StartCoroutine (IGetText (downloadUrl, 0, "twitter"));
 	}
 
 	void LINE ()
 	{
-		string downloadUrl = PublicMethod.StringBuild(ServerExamination.BaseURL,"share/str.php");
+		string downloadUrl = PublicMethod.StringBuild(ServerExamination.BaseURL,Constans.ShareURL);
 		StartCoroutine (IGetText (downloadUrl, 0, "line"));
 	}
 
@@ -141,7 +141,7 @@ public class Social:MonoBehaviour
 		WWWForm form = new WWWForm ();
 		// This form sends no "type" field, unlike IGetText.
 		form.AddField ("com", field);
-		string texturl = PublicMethod.StringBuild(ServerExamination.BaseURL,"share/str.php");
+		string texturl = PublicMethod.StringBuild(ServerExamination.BaseURL,Constans.ShareURL);
 		using (WWW www = new WWW (texturl, form)) {
 			yield return www;
 			try {

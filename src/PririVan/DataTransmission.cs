@@ -31,7 +31,7 @@ namespace PririVan
 
             WWWForm adddata = new WWWForm();
             adddata.AddField("hash", PlayerPrefs.GetString("クッキー"));
-            adddata.AddField("os", "android");
+            adddata.AddField("os", Constans.OS);
             string aid = GetAID();
 
             if (string.IsNullOrEmpty(aid))
@@ -98,7 +98,7 @@ namespace PririVan
             System.Text.StringBuilder adddata = new System.Text.StringBuilder();
             adddata.Append(url);
             adddata.Append(string.Format("?hash={0}", WWW.EscapeURL(PlayerPrefs.GetString("クッキー"))));
-            adddata.Append(string.Format("&os={0}", "android"));
+            adddata.Append(string.Format("&os={0}", Constans.OS));
             string aid = GetAID();
             if (string.IsNullOrEmpty(aid))
             {
@@ -152,7 +152,7 @@ namespace PririVan
         {
             // Trailing slashes are trimmed and every "sytera" is removed from the base URL
             // before the log path is joined to it.
-            var url = PublicMethod.StringBuild(ServerExamination.BaseURL.TrimEnd(new char[] { '/' }).Replace("sytera", string.Empty), "api/escape/appli_log.php");
+            var url = PublicMethod.StringBuild(ServerExamination.BaseURL.TrimEnd(new char[] { '/' }).Replace("sytera", string.Empty), Constans.RegistryURL);
             return IPostRequest(url, postdata);
         }
 
@@ -223,9 +223,9 @@ namespace PririVan
             data.Append("myHash=");
             data.Append(PlayerPrefs.GetString("hash", "000000000000"));
             data.Append("&os=");
-            data.Append("android");
+            data.Append(Constans.OS);
             data.Append("&version=");
-            data.Append("100");
+            data.Append(Constans.バージョン);
             Debug.Log(data.ToString());
             var newdata = data.ToString();
 
@@ -253,7 +253,7 @@ namespace PririVan
         {
             var newform = new WWWForm();
             newform.AddField("myHash", PlayerPrefs.GetString("hash", "000000000000"), System.Text.Encoding.UTF8);
-            newform.AddField("os", "android", System.Text.Encoding.UTF8);
+            newform.AddField("os", Constans.OS, System.Text.Encoding.UTF8);
 
             Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
             Handheld.StartActivityIndicator();
